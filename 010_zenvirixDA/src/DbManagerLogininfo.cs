@@ -1,0 +1,74 @@
+using System.Data.SqlClient;
+using System.Configuration;
+using System.Data;
+
+
+namespace zenvirix.DA
+{
+	/// <summary>
+	/// The constructor opens a connection and keeps it open for the instance's lifetime; nothing
+	/// here closes it, so each instance holds one pooled connection.
+	/// </summary>
+	public class DbManagerLogininfo
+	{
+		private	SqlCommand mycm;
+		private	DataSet myds;
+		private	SqlDataAdapter myda;
+		#region init  data connection
+		private string STRCON=System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"];
+
+		public DbManagerLogininfo()
+		{
+			//init DataConnection --- Instance
+			mycm=new SqlCommand();
+			mycm.Connection=new SqlConnection(STRCON);
+			mycm.CommandType=CommandType.StoredProcedure;
+			mycm.Connection.Open();
+			//init Dataset ---Instance
+			myds=new DataSet();
+			//init DataAdapter ---Instance
+			myda=new SqlDataAdapter();
+			myda.SelectCommand=mycm;
+		}
+		#endregion 
+		public  DataTable Getalllogininfo()
+		{
+			mycm.CommandText="GetLogInfo";
+			myda.Fill(myds,"GetLogInfo");
+			return myds.Tables["GetLogInfo"];
+		}
+
+		public  void  insertLoginUser(string[] Newlogin)
+		{
+			mycm.CommandText="insert_LogInfo";
+			// The parameters are added to the shared command and never cleared, so a second insert
+			// or delete on the same instance sends duplicate parameters and fails.
+			mycm.Parameters.Add(new SqlParameter("@UserID_1",SqlDbType.VarChar,50));
+			mycm.Parameters.Add(new SqlParameter("@Logintime_2",SqlDbType.VarChar,50));
+			mycm.Parameters.Add(new SqlParameter("@Valid_3",SqlDbType.VarChar,50));
+			mycm.Parameters.Add(new SqlParameter("@Logofftime_4",SqlDbType.VarChar,50));
+			mycm.Parameters.Add(new SqlParameter("@IP_5",SqlDbType.VarChar,50));
+			mycm.Parameters.Add(new SqlParameter("@Reason_6",SqlDbType.VarChar,50));
+
+			// Values map to parameters by position: user id, login time, valid, logoff time, IP,
+			// reason. An array longer than six throws, and a shorter one leaves the remaining
+			// parameters without values.
+			for(int i=0;i<Newlogin.Length;i++)
+				mycm.Parameters[i].Value=Newlogin[i];
+			int result;
+			result=mycm.ExecuteNonQuery();
+
+		}
+		public void dellogininfo(string LoginID)
+		{
+			mycm.CommandText="delete_LogInfo";
+			mycm.Parameters.Add(new SqlParameter("@LoginID_1",SqlDbType.VarChar,50));
+			// Index 0 is correct only when this is the first call on the instance; after
+			// insertLoginUser it points at @UserID_1.
+			mycm.Parameters[0].Value=LoginID;
+			int result;
+			result=mycm.ExecuteNonQuery();
+
+		}
+	}
+}

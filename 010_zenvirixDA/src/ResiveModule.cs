@@ -1,0 +1,49 @@
+using System.Data.SqlClient;
+using System.Data;
+using System.Configuration;
+
+namespace zenvirix.DA
+{
+	public class ResiveModule
+	{
+		
+		private SqlDataAdapter csCommand;
+		private SqlConnection conn;
+
+		public ResiveModule()
+		{
+
+			csCommand = new SqlDataAdapter();
+			csCommand.SelectCommand = new SqlCommand();
+			// The connection is built once here and is never opened by this class; the adapter
+			// opens and closes it around each Fill.
+			conn = new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
+
+		}
+
+		public DataSet FillPerson(int DepartID)
+		{
+			// SQL ¸í·ÉÀ» ¼³Á¤ÇÕ´Ï´Ù.
+			SqlCommand selectCMD = csCommand.SelectCommand;
+			selectCMD.CommandText = "Msg_GetEmpByDep";
+			selectCMD.CommandType = CommandType.StoredProcedure;
+
+			SqlParameter parameterDepartID = new SqlParameter("@DepartID", SqlDbType.Int);
+			parameterDepartID.Value = DepartID;
+			// The parameter is added to a reused SelectCommand, so a second call on the same
+			// instance adds a second @DepartID and the call fails.
+			selectCMD.Parameters.Add(parameterDepartID);
+
+			// ¿¬°áÀ» ¼³Á¤ÇÕ´Ï´Ù.		
+			selectCMD.Connection = conn;
+
+			DataSet ds = new DataSet();
+
+			csCommand.Fill(ds, "person");
+
+			return ds;
+		}
+
+
+	}
+}
