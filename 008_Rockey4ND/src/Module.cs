@@ -7,8 +7,8 @@ internal class Module
     /// Arguments after p0 are raw pointers; callers need an unsafe context and must keep each
     /// buffer fixed during the call.
     /// </summary>
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurity]
+    [DllImport("Rockey4ND"), System.Security.SuppressUnmanagedCodeSecurity]
     public static extern unsafe ushort Rockey(ushort p0, ushort* p1, uint* p2, uint* p3, ushort* p4, ushort* p5, ushort* p6, ushort* p7, byte* p8);
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig), System.Security.SuppressUnmanagedCodeSecurity]
+    [DllImport("Rockey4ND"), System.Security.SuppressUnmanagedCodeSecurity]
     public static extern ushort R4ND_Init();
 }
