@@ -8,11 +8,12 @@
 // Initial Catalog names the PostgreSQL database; "master" (or none) is the server's default database, where
 // CREATE/DROP DATABASE run. Windows (trusted) logins are refused. No encryption.
 //
-// SQL batches: the text runs on PostgreSQL as it is (so scripts are PostgreSQL's dialect), several statements
-// in one batch. "SET FMTONLY ON|OFF" and "SET NO_BROWSETABLE ON|OFF", which SqlClient adds for FillSchema,
-// GetSchemaTable and SqlCommandBuilder, are taken by the stand-in: under FMTONLY only the column metadata comes
-// back, under NO_BROWSETABLE (and FMTONLY) also each column's base table, key, identity and nullability. A batch
-// that is only the name of a function ("name" or "exec name") runs it as a stored procedure.
+// SQL batches: the text runs on PostgreSQL as it is (so scripts are PostgreSQL's dialect); its statements (split
+// at semicolons outside quotes and comments) run one by one, each committed on its own; after one fails the
+// batch goes on, as in SQL Server. "SET FMTONLY ON|OFF" and "SET NO_BROWSETABLE ON|OFF", which SqlClient adds for
+// FillSchema, GetSchemaTable and SqlCommandBuilder, are taken by the stand-in: under FMTONLY only the column
+// metadata comes back, under NO_BROWSETABLE (and FMTONLY) also each column's base table, key, identity and
+// nullability. A statement that is only the name of a function ("name" or "exec name") runs it as a procedure.
 //
 // Stored procedures are PostgreSQL functions, called as
 //     select * from "name"("param" => value, ...)

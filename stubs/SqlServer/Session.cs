@@ -295,41 +295,52 @@ namespace SqlServer
 		void Statements(TokenWriter t, string sql, List<Param> parameters, byte done)
 		{
 			foreach(string statement in Split(sql))
-			{
-				Match p = ProcOnly.Match(statement);
-				if(p.Success && parameters == null && (p.Groups["x"].Success || IsFunction(ProcName(p.Groups["name"].Value))))
+				try
 				{
-					Procedure(t, p.Groups["name"].Value, new List<Param>(), done);
-					continue;
+					Statement(t, statement, parameters, done);
 				}
-				using(var cmd = new NpgsqlCommand(statement, pg))
+				catch(Exception e)
 				{
-					if(parameters != null)
-						foreach(Param a in parameters)
-							cmd.Parameters.Add(Untyped(a.Name.TrimStart('@'), a.Value));
-					using(NpgsqlDataReader r = cmd.ExecuteReader(fmtOnly ? CommandBehavior.SchemaOnly | CommandBehavior.KeyInfo : CommandBehavior.Default))
+					// As SQL Server does after an error in a statement, the batch goes on with the next one.
+					Fail(t, e, "", done);
+				}
+		}
+
+		void Statement(TokenWriter t, string statement, List<Param> parameters, byte done)
+		{
+			Match p = ProcOnly.Match(statement);
+			if(p.Success && parameters == null && (p.Groups["x"].Success || IsFunction(ProcName(p.Groups["name"].Value))))
+			{
+				Procedure(t, p.Groups["name"].Value, new List<Param>(), done);
+				return;
+			}
+			using(var cmd = new NpgsqlCommand(statement, pg))
+			{
+				if(parameters != null)
+					foreach(Param a in parameters)
+						cmd.Parameters.Add(Untyped(a.Name.TrimStart('@'), a.Value));
+				using(NpgsqlDataReader r = cmd.ExecuteReader(fmtOnly ? CommandBehavior.SchemaOnly | CommandBehavior.KeyInfo : CommandBehavior.Default))
+				{
+					if(r.FieldCount > 0)
 					{
-						if(r.FieldCount > 0)
+						TdsColumn[] cols = Columns(r, Enumerable.Range(0, r.FieldCount).ToList());
+						t.ColMetadata(cols, browse || fmtOnly);
+						long rows = 0;
+						var values = new object[cols.Length];
+						while(!fmtOnly && r.Read())
 						{
-							TdsColumn[] cols = Columns(r, Enumerable.Range(0, r.FieldCount).ToList());
-							t.ColMetadata(cols, browse || fmtOnly);
-							long rows = 0;
-							var values = new object[cols.Length];
-							while(!fmtOnly && r.Read())
-							{
-								for(int i = 0; i < cols.Length; i++)
-									values[i] = r.IsDBNull(i) ? DBNull.Value : r.GetValue(i);
-								t.Row(cols, values);
-								rows++;
-							}
-							t.Done(done, fmtOnly ? (ushort)0 : TokenWriter.Count, TokenWriter.CmdSelect, rows);
+							for(int i = 0; i < cols.Length; i++)
+								values[i] = r.IsDBNull(i) ? DBNull.Value : r.GetValue(i);
+							t.Row(cols, values);
+							rows++;
 						}
-						r.Close();
-						StatementType type = r.Statements[0].StatementType;
-						if(type == StatementType.Insert || type == StatementType.Update || type == StatementType.Delete)
-							t.Done(done, TokenWriter.Count, type == StatementType.Insert ? TokenWriter.CmdInsert
-								: type == StatementType.Update ? TokenWriter.CmdUpdate : TokenWriter.CmdDelete, r.RecordsAffected);
+						t.Done(done, fmtOnly ? (ushort)0 : TokenWriter.Count, TokenWriter.CmdSelect, rows);
 					}
+					r.Close();
+					StatementType type = r.Statements[0].StatementType;
+					if(type == StatementType.Insert || type == StatementType.Update || type == StatementType.Delete)
+						t.Done(done, TokenWriter.Count, type == StatementType.Insert ? TokenWriter.CmdInsert
+							: type == StatementType.Update ? TokenWriter.CmdUpdate : TokenWriter.CmdDelete, r.RecordsAffected);
 				}
 			}
 		}
