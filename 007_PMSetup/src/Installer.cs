@@ -132,6 +132,13 @@ namespace PMSetup
 						throw new InstallException("没有数据库连接串!");
 					}
 
+					//创建数据库并执行脚本
+					DataBase db = trustedconnection
+						? new DataBase(stateSaver["server"].ToString(), stateSaver["database"].ToString(), stateSaver["target"].ToString())
+						: new DataBase(stateSaver["server"].ToString(), stateSaver["database"].ToString(), stateSaver["username"].ToString(), stateSaver["password"].ToString(), stateSaver["target"].ToString());
+					db.CreateDataBase();
+					db.InsertDate();
+
                     //设置桌面快捷方式
                     StreamWriter sw = File.CreateText(Context.Parameters["des"].ToString() + "智通工程项目管理系统.url");
                     // The shortcut path is saved so Uninstall can delete the same file.
@@ -179,6 +186,12 @@ namespace PMSetup
                     // "DeskQuick" throws here.
                     if(System.IO.File.Exists(savedState["DeskQuick"].ToString()))
                         System.IO.File.Delete(savedState["DeskQuick"].ToString());
+
+                    //删除数据库
+                    DataBase db = savedState["trustedconnection"] != null
+                        ? new DataBase(savedState["server"].ToString(), savedState["database"].ToString(), savedState["target"].ToString())
+                        : new DataBase(savedState["server"].ToString(), savedState["database"].ToString(), savedState["username"].ToString(), savedState["password"].ToString(), savedState["target"].ToString());
+                    db.DropDataBase();
 
                 }
                 else
