@@ -207,9 +207,7 @@ namespace PMSetup
 				EventLog.WriteEntry("安装数据库",this.MaskPassword(psi.Arguments));
 				Process p = Process.Start(psi);
 				p.WaitForExit();
-				// Logs the node's inner text, which is empty when the file name is held only in
-				// the name attribute.
-				EventLog.WriteEntry("安装数据库",node.InnerText+" file executed..");
+				EventLog.WriteEntry("安装数据库",((XmlAttribute)node.Attributes["name"]).Value+" file executed..");
 			}
 		}
 
