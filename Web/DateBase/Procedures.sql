@@ -2,6 +2,7 @@
 -- stand-in (stubs/SqlServer) calls them: inputs by name; OUT parameters and result columns named like an
 -- OUTPUT parameter come back as that parameter; a column return_value is the RETURN value; a column
 -- rows_affected is the count ExecuteNonQuery returns; other columns are the result set.
+-- Parameters a caller may leave null have a NULL default (SqlClient sends them as DEFAULT).
 -- In the message procedures a @status of 0 names a recipient's copy (msgadd), any other value the sender's
 -- copy (msg).
 
@@ -124,7 +125,7 @@ CREATE FUNCTION sysEmpChangePassword(empid int, password varchar) RETURNS void A
 $$ LANGUAGE sql;
 
 -- LogDB, DbManagerLogininfo
-CREATE FUNCTION sysAddOptLog(operatorid varchar, operatorname varchar, operatetime varchar, funcname varchar, operationdescription varchar) RETURNS void AS $$
+CREATE FUNCTION sysAddOptLog(operatorid varchar = NULL, operatorname varchar = NULL, operatetime varchar = NULL, funcname varchar = NULL, operationdescription varchar = NULL) RETURNS void AS $$
 	INSERT INTO sysoptlog("OperatorID", "OperatorName", "OperateTime", "FuncName", "OperationDescription") VALUES ($1, $2, $3, $4, $5);
 $$ LANGUAGE sql;
 
@@ -140,7 +141,7 @@ CREATE FUNCTION GetLogInfo() RETURNS SETOF loginfo AS $$
 	SELECT * FROM loginfo ORDER BY "LoginID";
 $$ LANGUAGE sql;
 
-CREATE FUNCTION insert_LogInfo(userid_1 varchar, logintime_2 varchar, valid_3 varchar, logofftime_4 varchar, ip_5 varchar, reason_6 varchar) RETURNS void AS $$
+CREATE FUNCTION insert_LogInfo(userid_1 varchar = NULL, logintime_2 varchar = NULL, valid_3 varchar = NULL, logofftime_4 varchar = NULL, ip_5 varchar = NULL, reason_6 varchar = NULL) RETURNS void AS $$
 	INSERT INTO loginfo("UserID", "Logintime", "Valid", "Logofftime", "IP", "Reason") VALUES ($1, $2, $3, $4, $5, $6);
 $$ LANGUAGE sql;
 
@@ -172,16 +173,16 @@ CREATE FUNCTION InsertCatalog(tabid varchar, indexid varchar, name varchar, desc
 $$ LANGUAGE sql;
 
 -- MsgObj, ResiveModule
-CREATE FUNCTION Msg_SendSave(messagepersonid int, sendto varchar, secretto varchar, sendtoid varchar, secrettoid varchar,
-	title varchar, content text, senddate timestamp, accessory varchar, accessoryid varchar, status int, important boolean)
+CREATE FUNCTION Msg_SendSave(messagepersonid int = NULL, sendto varchar = NULL, secretto varchar = NULL, sendtoid varchar = NULL, secrettoid varchar = NULL,
+	title varchar = NULL, content text = NULL, senddate timestamp = NULL, accessory varchar = NULL, accessoryid varchar = NULL, status int = NULL, important boolean = NULL)
 	RETURNS TABLE(return_value int) AS $$
 	INSERT INTO msg("MessagePersonID", "SendTo", "SecretTo", "SendToID", "SecretToID", "Title", "Content", "SendDate",
 		"Accessory", "AccessoryID", "Status", "Important")
 	VALUES ($1, $2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12) RETURNING "MessageID";
 $$ LANGUAGE sql;
 
-CREATE FUNCTION Msg_SendAgain(msgid int, sendto varchar, secretto varchar, sendtoid varchar, secrettoid varchar,
-	title varchar, content text, senddate timestamp, accessory varchar, accessoryid varchar, status int, important boolean)
+CREATE FUNCTION Msg_SendAgain(msgid int = NULL, sendto varchar = NULL, secretto varchar = NULL, sendtoid varchar = NULL, secrettoid varchar = NULL,
+	title varchar = NULL, content text = NULL, senddate timestamp = NULL, accessory varchar = NULL, accessoryid varchar = NULL, status int = NULL, important boolean = NULL)
 	RETURNS void AS $$
 	UPDATE msg SET "SendTo" = $2, "SecretTo" = $3, "SendToID" = $4, "SecretToID" = $5, "Title" = $6, "Content" = $7,
 		"SendDate" = $8, "Accessory" = $9, "AccessoryID" = $10, "Status" = $11, "Important" = $12

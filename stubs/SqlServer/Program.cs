@@ -27,7 +27,7 @@
 // - the other columns, if any, are the procedure's result set (a function returning void has none).
 // For example: create function sysGetEmpRight(empid int, funcname varchar, out userright int) ...
 // sp_executesql (SqlCommandBuilder's commands, text commands with parameters) runs its statement with its
-// @parameters; [bracketed] names become lower-cased "quoted" names.
+// @parameters; [bracketed] names become "quoted" names of the same case (the case the column metadata gave).
 //
 // Errors reach the client as ERROR tokens (number 50000, class 16) with PostgreSQL's message, so SqlClient
 // throws SqlException. Result columns: smallint/int/bigint, bit (boolean), real/float (also numeric),

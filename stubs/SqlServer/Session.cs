@@ -430,7 +430,7 @@ namespace SqlServer
 					}
 					if(name.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
 					{
-						string sql = Regex.Replace((string)ps[0].Value, @"\[([^\]]*)\]", b => "\"" + b.Groups[1].Value.ToLowerInvariant() + "\"");
+						string sql = Regex.Replace((string)ps[0].Value, @"\[([^\]]*)\]", b => "\"" + b.Groups[1].Value + "\"");
 						Statements(t, sql, ps.Skip(2).Where(p => !p.Default).ToList(), TokenWriter.DoneInProc);
 						t.ReturnStatus(0);
 						t.Done(TokenWriter.DoneProc, 0, TokenWriter.CmdExecute, 0);
