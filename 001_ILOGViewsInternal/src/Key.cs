@@ -139,6 +139,9 @@ namespace ILOG.Views.Internal
 	      optionString[i] != '+' && optionString[i] != ' ' &&
 	      optionString[i] != '\t')
 	    throw new System.FormatException();
+	  // '+' separates two options: step over it.
+	  if (optionString[i] == '+')
+	    i++;
 	}
 	return options;
       }
