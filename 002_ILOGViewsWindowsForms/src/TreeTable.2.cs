@@ -6,11 +6,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Resources;
 using System.Windows.Forms;
-using ILOG.Diagnostics;
-using ILOG.Util;
-using ILOG.Views.Internal.Drawing;
 using ILOG.Views.Windows.Forms.Design;
-using ILOG.Views.Collections;
 using ILOG.Views.Internal;
 
 

@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using ILOG.Views.Windows.Forms.Design;
 using ILOG.Views.Windows.Forms.Printing;
 using ILOG.Views.Internal;
-using ILOG.Views.Internal.Drawing;
 
 namespace ILOG.Views.Windows.Forms {
   public partial class TreeTable : Control, IRowController, ISupportInitialize {

@@ -371,14 +371,15 @@ namespace ILOG.Views.Windows.Forms {
 
         /// <summary>
         /// Builds the set for the new AutoExpand value from the old set, so each node keeps its
-        /// visible state. When AutoExpand has just turned off, a node that was not collapsed is now
-        /// recorded as expanded. When it has just turned on, a node that was collapsed stays
+        /// visible state. When AutoExpand has just turned off, the old set holds the collapsed
+        /// nodes, and a node that was not collapsed is now recorded as expanded. When it has just
+        /// turned on, the old set holds the expanded nodes, and a node that was not expanded is now
         /// recorded as collapsed. Leaves are dropped because their state has no meaning.
         /// </summary>
         private void RecomputeExpandedCollapsedRow(object node, HashSet expandedCollapsedRows) {
             // This reads the old set in the field, while additions go to the new set passed in.
             // This works only because the field is replaced after the whole pass.
-            bool isCollapsed = _expandedCollapsedRows.Contains(node);
+            bool isCollapsed = AutoExpand ? !_expandedCollapsedRows.Contains(node) : _expandedCollapsedRows.Contains(node);
             if (!AutoExpand) {
                 if (!isCollapsed && !IsLeaf(node)) {
                     expandedCollapsedRows.Add(node);

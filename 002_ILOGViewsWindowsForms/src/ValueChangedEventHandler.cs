@@ -22,7 +22,7 @@ namespace ILOG.Views.Windows.Forms {
     /// <summary>
     /// Value changed due to validation in text box.
     /// </summary>
-    Validation,
+    Validated,
     /// <summary>
     /// Value changed due to the press of the return key.
     /// </summary>
