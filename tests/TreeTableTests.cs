@@ -95,6 +95,13 @@ namespace Tests
 		}
 
 		[Fact]
+		public void PublicConstructorsRefuseWithoutALicense()
+		{
+			Assert.Throws<LicenseException>(() => new TreeTable());
+			Assert.Throws<LicenseException>(() => new ILOG.Views.Web.UI.TreeTable());
+		}
+
+		[Fact]
 		public void RowsFollowExpandCollapseAndACancelledExpandChangesNothing()
 		{
 			ItemModel model = Model();
