@@ -6,7 +6,7 @@ using System.Text;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
-	internal class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid : GridRendererBase
 	{
 		private bool useFixedHeaders;
 

@@ -1,7 +1,7 @@
 using System;
 
 namespace Infragistics.WebUI.UltraWebGrid {
-	internal class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid : GridRendererBase
 	{
         internal static string ColumnFooterSummary(RowsCollection rows, UltraGridColumn column, SummaryInfo si) {
 			  // A column with no DataType gets null here. Every other path ends with a string,

@@ -13,8 +13,6 @@ using Microsoft.Win32;
 using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.UltraWebGrid;
 using Infragistics.WebUI.UltraWebGrid.UltraCalc;
-using Infragistics.WebUI.Misc;
-using Infragistics.WebUI.Util;
 using Infragistics.WebUI;
 
 namespace Infragistics.WebUI.UltraWebGrid

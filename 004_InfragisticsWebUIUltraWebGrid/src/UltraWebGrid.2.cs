@@ -7,7 +7,6 @@ using System.Web.UI.Design;
 
 using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.Design;
-using Infragistics.WebUI.Util;
 using Infragistics.WebUI.Util.Serialization;
 
 
@@ -35,12 +34,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// not lose handlers.
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				h += value;
+				activeCellChangeHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				h -= value;
+				activeCellChangeHandler -= value;
 			}
 		}
 
@@ -51,10 +50,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnActiveCellChange(UltraGridCell cell)
 		{
-			if (h != null)
+			if (activeCellChangeHandler != null)
 			{
 				CellEventArgs args = new CellEventArgs(cell);
-				h(this, args);
+				activeCellChangeHandler(this, args);
 				// Returns the Cancel flag set by the handlers, so true means a handler cancelled;
 				// with no handler attached the result is false. The other cancellable On methods
 				// below follow the same rule.
@@ -67,7 +66,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal bool ActiveCellChangeHandled()
 		{
 			// True when at least one handler is attached.
-			return h != null;
+			return activeCellChangeHandler != null;
 		}
 
 		/// <summary>
@@ -81,12 +80,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				j += value;
+				activeRowChangeHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				j -= value;
+				activeRowChangeHandler -= value;
 			}
 		}
 
@@ -97,10 +96,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnActiveRowChange(UltraGridRow row)
 		{
-			if (j != null)
+			if (activeRowChangeHandler != null)
 			{
 				RowEventArgs args = new RowEventArgs(row);
-				j(this, args);
+				activeRowChangeHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -109,7 +108,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ActiveRowChangeHandled()
 		{
-			return j != null;
+			return activeRowChangeHandler != null;
 		}
 
 		/// <summary>
@@ -123,12 +122,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				k += value;
+				addRowHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				k -= value;
+				addRowHandler -= value;
 			}
 		}
 
@@ -139,10 +138,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnAddRow(UltraGridRow row)
 		{
-			if (k != null)
+			if (addRowHandler != null)
 			{
 				RowEventArgs args = new RowEventArgs(row);
-				k(this, args);
+				addRowHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -151,7 +150,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool AddRowHandled()
 		{
-			return k != null;
+			return addRowHandler != null;
 		}
 
 		/// <summary>
@@ -165,12 +164,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				l += value;
+				addRowBatchHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				l -= value;
+				addRowBatchHandler -= value;
 			}
 		}
 
@@ -181,10 +180,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnAddRowBatch(UltraGridRow row)
 		{
-			if (l != null)
+			if (addRowBatchHandler != null)
 			{
 				RowEventArgs args = new RowEventArgs(row);
-				l(this, args);
+				addRowBatchHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -193,7 +192,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool AddRowBatchHandled()
 		{
-			return l != null;
+			return addRowBatchHandler != null;
 		}
 
 		/// <summary>
@@ -207,12 +206,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				n += value;
+				clickCellButtonHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				n -= value;
+				clickCellButtonHandler -= value;
 			}
 		}
 
@@ -222,15 +221,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="cell"></param>
 		public virtual void OnClickCellButton(UltraGridCell cell)
 		{
-			if (n != null)
+			if (clickCellButtonHandler != null)
 			{
-				n(this, new CellEventArgs(cell));
+				clickCellButtonHandler(this, new CellEventArgs(cell));
 			}
 		}
 
 		internal bool ClickCellButtonHandled()
 		{
-			return n != null;
+			return clickCellButtonHandler != null;
 		}
 
 		/// <summary>
@@ -244,12 +243,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				q += value;
+				clickHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				q -= value;
+				clickHandler -= value;
 			}
 		}
 
@@ -261,15 +260,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="cell"></param>
 		public virtual void OnClick(UltraGridRow row, UltraGridColumn column, UltraGridCell cell)
 		{
-			if (q != null)
+			if (clickHandler != null)
 			{
-				q(this, new ClickEventArgs(row, column, cell) );
+				clickHandler(this, new ClickEventArgs(row, column, cell) );
 			}
 		}
 
 		internal bool ClickHandled()
 		{
-			return q != null;
+			return clickHandler != null;
 		}
 
 		/// <summary>
@@ -283,12 +282,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				u += value;
+				collapseRowHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				u -= value;
+				collapseRowHandler -= value;
 			}
 		}
 
@@ -299,10 +298,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnCollapseRow(UltraGridRow row)
 		{
-			if (u != null)
+			if (collapseRowHandler != null)
 			{
 				RowEventArgs args = new RowEventArgs(row);
-				u(this, args);
+				collapseRowHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -311,7 +310,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool CollapseRowHandled()
 		{
-			return u != null;
+			return collapseRowHandler != null;
 		}
 
 		/// <summary>
@@ -325,12 +324,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				z += value;
+				columnMoveHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				z -= value;
+				columnMoveHandler -= value;
 			}
 		}
 
@@ -345,7 +344,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (ColumnMoveHandled())
 			{
 				ColumnEventArgs args = new ColumnEventArgs(column, index);
-				z(this, args);
+				columnMoveHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -354,7 +353,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ColumnMoveHandled()
 		{
-			return z != null;
+			return columnMoveHandler != null;
 		}
 
 		/// <summary>
@@ -368,12 +367,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				aa += value;
+				columnSizeChangeHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				aa -= value;
+				columnSizeChangeHandler -= value;
 			}
 		}
 
@@ -385,10 +384,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnColumnSizeChange(UltraGridColumn column, object newSize)
 		{
-			if (aa != null)
+			if (columnSizeChangeHandler != null)
 			{
 				ColumnEventArgs args = new ColumnEventArgs(column, newSize);
-				aa(this, args);
+				columnSizeChangeHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -397,7 +396,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ColumnSizeChangeHandled()
 		{
-			return aa != null;
+			return columnSizeChangeHandler != null;
 		}
 
 		/// <summary>
@@ -411,12 +410,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				ab += value;
+				dblClickHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				ab -= value;
+				dblClickHandler -= value;
 			}
 		}
 
@@ -428,15 +427,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="cell"></param>
 		public virtual void OnDblClick(UltraGridRow row, UltraGridColumn column, UltraGridCell cell)
 		{
-			if (ab != null)
+			if (dblClickHandler != null)
 			{
-				ab(this, new ClickEventArgs(row, column, cell) );
+				dblClickHandler(this, new ClickEventArgs(row, column, cell) );
 			}
 		}
 
 		internal bool DblClickHandled()
 		{
-			return ab != null;
+			return dblClickHandler != null;
 		}
 		/// <summary>
 		/// Occurs when the user deletes a row.
@@ -449,12 +448,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				ac += value;
+				deleteRowHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				ac -= value;
+				deleteRowHandler -= value;
 			}
 		}
 
@@ -466,11 +465,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnDeleteRow(UltraGridRow row, int index)
 		{
-			if (ac != null)
+			if (deleteRowHandler != null)
 			{
 				// An index of -1 reaches the handlers as a null value.
 				RowEventArgs args = new RowEventArgs(row, index == -1 ? null : (object)index);
-				ac(this, args);
+				deleteRowHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -479,7 +478,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool DeleteRowHandled()
 		{
-			return ac != null;
+			return deleteRowHandler != null;
 		}
 
 		/// <summary>
@@ -493,12 +492,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				ad += value;
+				deleteRowBatchHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				ad -= value;
+				deleteRowBatchHandler -= value;
 			}
 		}
 
@@ -510,10 +509,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnDeleteRowBatch(UltraGridRow row, int index)
 		{
-			if (ad != null)
+			if (deleteRowBatchHandler != null)
 			{
 				RowEventArgs args = new RowEventArgs(row, index == -1 ? null : (object)index);
-				ad(this, args);
+				deleteRowBatchHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -522,7 +521,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool DeleteRowBatchHandled()
 		{
-			return ad != null;
+			return deleteRowBatchHandler != null;
 		}
 
 		/// <summary>
@@ -536,12 +535,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				ae += value;
+				expandRowHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				ae -= value;
+				expandRowHandler -= value;
 			}
 		}
 
@@ -552,10 +551,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnExpandRow(UltraGridRow row)
 		{
-			if (ae != null)
+			if (expandRowHandler != null)
 			{
 				RowEventArgs args = new RowEventArgs(row);
-				ae(this, args);
+				expandRowHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -564,7 +563,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ExpandRowHandled()
 		{
-			return ae != null;
+			return expandRowHandler != null;
 		}
 
 		/// <summary>
@@ -578,12 +577,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				af += value;
+				groupColumnHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				af -= value;
+				groupColumnHandler -= value;
 			}
 		}
 
@@ -594,10 +593,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Whether an event was actually fired.</returns>
 		public virtual bool OnGroupColumn(UltraGridColumn column)
 		{
-			if (af != null)
+			if (groupColumnHandler != null)
 			{
 				ColumnEventArgs args = new ColumnEventArgs(column);
-				af(this, args);
+				groupColumnHandler(this, args);
 				return args.Cancel;
 			}
 
@@ -606,7 +605,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool GroupColumnHandled()
 		{
-			return af != null;
+			return groupColumnHandler != null;
 		}
 
 		/// <summary>
@@ -675,12 +674,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				ag += value;
+				initializeBandHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				ag -= value;
+				initializeBandHandler -= value;
 			}
 		}
 
@@ -690,15 +689,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="band">The band object being initialized.</param>
 		public virtual void OnInitializeBand(UltraGridBand band)
 		{
-			if (ag != null)
+			if (initializeBandHandler != null)
 			{
-				ag(this, new BandEventArgs(band) );
+				initializeBandHandler(this, new BandEventArgs(band) );
 			}
 		}
 
 		internal bool InitializeBandHandled()
 		{
-			return ag != null;
+			return initializeBandHandler != null;
 		}
 
 		/// <summary>
@@ -734,12 +733,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				ah += value;
+				initializeDataSourceHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				ah -= value;
+				initializeDataSourceHandler -= value;
 			}
 		}
 
@@ -757,10 +756,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// handler is attached.
 			firstTimeInit = false;
 
-			if (ah != null)
+			if (initializeDataSourceHandler != null)
 			{
 				UltraGridEventArgs args = new UltraGridEventArgs();
-				ah(this, args);
+				initializeDataSourceHandler(this, args);
 				// Returns the handler's Cancel flag. On the first call with no handler attached,
 				// the method returns true.
 				return args.Cancel;
@@ -771,7 +770,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool InitializeDataSourceHandled()
 		{
-			return ah != null;
+			return initializeDataSourceHandler != null;
 		}
 
 		/// <summary>
@@ -804,12 +803,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				ai += value;
+				xmlHttpRequestHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				ai -= value;
+				xmlHttpRequestHandler -= value;
 			}
 		}
 
@@ -826,11 +825,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public virtual bool OnXmlHTTPRequest(XmlHTTPRequestType type, UltraGridBand band,
 			UltraGridColumn column, int rowNo, string rowDataKey, object data)
 		{
-			if (ai != null)
+			if (xmlHttpRequestHandler != null)
 			{
 				XmlHTTPRequestEventArgs args = new XmlHTTPRequestEventArgs(
 					type, band, column, rowNo, rowDataKey, data);
-				ai(this, args);
+				xmlHttpRequestHandler(this, args);
 				return args.Cancel;
 			}
 			return false;
@@ -838,7 +837,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool XmlHTTPRequestHandled()
 		{
-			return ai != null;
+			return xmlHttpRequestHandler != null;
 		}
 
 		/// <summary>
@@ -886,12 +885,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] add
 			{
-				aj += value;
+				initializeFooterHandler += value;
 			}
 
 			[MethodImplAttribute(MethodImplOptions.Synchronized)] remove
 			{
-				aj -= value;
+				initializeFooterHandler -= value;
 			}
 		}
 
@@ -1215,7 +1214,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					// While tracking, one change entry is recorded for each new group, and one for
 					// each row moved into it (below).
-					newRows.changes.Add( this.CreateCollectionChangeTriplet(3, (uint)0, (int)0) );
+					newRows.changes.Add( CreateCollectionChangeTriplet(3, (uint)0, (int)0) );
 				}
 
 				// add the rows that belong to the group-by row into the group-by row.
@@ -1229,7 +1228,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 					if (rows.IsTrackingViewState)
 					{
-						newRows.changes.Add( this.CreateCollectionChangeTriplet(1, (uint)0, (int)0) );
+						newRows.changes.Add( CreateCollectionChangeTriplet(1, (uint)0, (int)0) );
 					}
 
 					newRow.Rows.InternalAdd(rows[index]);
@@ -1310,7 +1309,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			column.BumpGroupByHierarchyVersion();
 
 			if (rows.IsTrackingViewState)
-				newRows.changes.Add( this.CreateCollectionChangeTriplet(4, (uint)0, (int)0) );
+				newRows.changes.Add( CreateCollectionChangeTriplet(4, (uint)0, (int)0) );
 
 			// now, for each group by rows in the set of current rows,
 			// get its child rows, and add then to the collection
@@ -1546,7 +1545,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             lo.RestoreActiveCell();
 
 			// Make sure the group by column cache is up-to-date
-			GroupByColumnCollection groupByCols = lo.GroupByColumnRegistry;
+			System.Collections.IDictionary groupByCols = lo.GroupByColumnRegistry;
 		}
 
 		//Method used to walk through the rows collection

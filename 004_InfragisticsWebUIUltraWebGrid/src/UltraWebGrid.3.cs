@@ -13,14 +13,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 	using System.Resources;
 	using Infragistics.WebUI.Shared;
 	using Infragistics.WebUI.Design;
-	using Infragistics.WebUI.Misc;
 	using System.Text;
 	using System.Security;
 	using Infragistics.WebUI.Util.Serialization;
-	using Infragistics.WebUI.UltraWebGrid.UltraCalcProxies;
 	using Infragistics.WebUI.CalcEngine;
-	using Infragistics.WebUI.UltraWebGrid.Editors.Internal;
-	using Infragistics.WebUI.UltraWebGrid.ValueLists;
 	#endregion
 
 	#region UltraWebGrid
@@ -33,13 +29,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		public virtual void OnInitializeFooter(RowsCollection rows)
 		{
-			if (this.aj != null)
-				this.aj( this, new FooterEventArgs( rows ) );
+			if (this.initializeFooterHandler != null)
+				this.initializeFooterHandler( this, new FooterEventArgs( rows ) );
 		}
 
 		internal bool InitializeFooterHandled()
 		{
-			return this.aj != null;
+			return this.initializeFooterHandler != null;
 		}
 
 		#endregion
@@ -60,28 +56,28 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// pattern.
 				lock( this )
 				{
-					this.ak += value;
+					this.initializeLayoutHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.ak -= value;
+					this.initializeLayoutHandler -= value;
 				}
 			}
 		}
 
 		public virtual void OnInitializeLayout( UltraGridLayout layout )
 		{
-			if ( this.ak != null )
-				this.ak( this, new LayoutEventArgs( layout ) );
+			if ( this.initializeLayoutHandler != null )
+				this.initializeLayoutHandler( this, new LayoutEventArgs( layout ) );
 		}
 		
 		//this allows us to check to see if an adder to the event has been set so we don't need to hit the server
 		internal bool InitializeLayoutHandled()
 		{
-			return this.ak != null;
+			return this.initializeLayoutHandler != null;
 		}
 
 		#endregion
@@ -96,14 +92,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.al += value;
+					this.initializeRowHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.al -= value;
+					this.initializeRowHandler -= value;
 				}
 			}
 		}
@@ -112,12 +108,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{            
             // The row flag is true only while the handlers run, so row code can tell it is inside
             // this event. A null row is passed to handlers without setting the flag.
-            if ( this.al != null )
+            if ( this.initializeRowHandler != null )
 			{
                 if (row != null)
                     row.InInitializeRowEvent = true;
 
-				this.al( this, new RowEventArgs( row ) );
+				this.initializeRowHandler( this, new RowEventArgs( row ) );
 
                 if (row != null)
                     row.InInitializeRowEvent = false;
@@ -127,12 +123,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		//with the data on the event;
 		public virtual void OnInitializeRow( UltraGridRow row, object data  )
 		{
-			if ( this.al != null )
+			if ( this.initializeRowHandler != null )
 			{
                 if (row != null)
                     row.InInitializeRowEvent = true;
 
-                this.al( this, new RowEventArgs( row, data) );
+                this.initializeRowHandler( this, new RowEventArgs( row, data) );
 
                 if (row != null)
                     row.InInitializeRowEvent = false;
@@ -141,7 +137,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool InitializeRowHandled()
 		{
-			return this.al != null;
+			return this.initializeRowHandler != null;
 		}
 
 		[LocalizedDescription("LD_UltraWebGrid_E_InitializeGroupByRow")]
@@ -152,14 +148,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.am += value;
+					this.initializeGroupByRowHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.am -= value;
+					this.initializeGroupByRowHandler -= value;
 				}
 			}
 		}
@@ -168,13 +164,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			// Group-by rows are passed as plain rows, so handlers have to cast back to reach
 			// group-by members.
-			if ( this.am != null )
-				this.am( this, new RowEventArgs( (UltraGridRow) row ) );
+			if ( this.initializeGroupByRowHandler != null )
+				this.initializeGroupByRowHandler( this, new RowEventArgs( (UltraGridRow) row ) );
 		}
 
 		internal bool InitializeGroupByRowHandled()
 		{
-			return this.am != null;
+			return this.initializeGroupByRowHandler != null;
 		}
 
 		#endregion
@@ -193,27 +189,27 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.an += value;
+					this.pageIndexChangedHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.an -= value;
+					this.pageIndexChangedHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnPageIndexChanged( int newPageIndex, int oldPageIndex )
 		{
-			if ( this.an != null )
+			if ( this.pageIndexChangedHandler != null )
 			{
 				// The return value is the handler's Cancel flag. With no handler attached, it is
 				// always false, meaning not cancelled. The other bool-returning raisers here work
 				// the same way.
 				PageEventArgs e = new PageEventArgs(  newPageIndex, oldPageIndex );
-				this.an( this, e );
+				this.pageIndexChangedHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -221,7 +217,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		
 		internal bool PageIndexChangedHandled()
 		{
-			return this.an != null;
+			return this.pageIndexChangedHandler != null;
 		}
 
 		#endregion
@@ -239,24 +235,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.ap += value;
+					this.rowSizeChangeHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.ap -= value;
+					this.rowSizeChangeHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnRowSizeChange( UltraGridRow row )
 		{
-			if ( this.ap != null )
+			if ( this.rowSizeChangeHandler != null )
 			{
 				RowEventArgs e = new RowEventArgs( row );
-				this.ap( this, e );
+				this.rowSizeChangeHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -264,7 +260,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool RowSizeChangeHandled()
 		{
-			return this.ap != null;
+			return this.rowSizeChangeHandler != null;
 		}
 
 		#endregion
@@ -282,24 +278,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.aq += value;
+					this.selectedCellsChangeHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.aq -= value;
+					this.selectedCellsChangeHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnSelectedCellsChange( SelectedCellsCollection selectedCells )
 		{
-			if ( this.aq != null )
+			if ( this.selectedCellsChangeHandler != null )
 			{
 				SelectedCellsEventArgs e = new SelectedCellsEventArgs( selectedCells );
-				this.aq( this, e );
+				this.selectedCellsChangeHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -307,7 +303,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool SelectedCellsChangeHandled()
 		{
-			return this.aq != null;
+			return this.selectedCellsChangeHandler != null;
 		}
 
 		#endregion
@@ -325,24 +321,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.ar += value;
+					this.selectedColumnsChangeHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.ar -= value;
+					this.selectedColumnsChangeHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnSelectedColumnsChange( SelectedColsCollection selectedCols )
 		{
-			if ( this.ar != null )
+			if ( this.selectedColumnsChangeHandler != null )
 			{
 				SelectedColumnsEventArgs e = new SelectedColumnsEventArgs( selectedCols );
-				this.ar( this, e );
+				this.selectedColumnsChangeHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -350,7 +346,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool SelectedColumnsChangeHandled()
 		{
-			return this.ar != null;
+			return this.selectedColumnsChangeHandler != null;
 		}
 
 		#endregion
@@ -368,24 +364,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.at += value;
+					this.selectedRowsChangeHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.at -= value;
+					this.selectedRowsChangeHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnSelectedRowsChange( SelectedRowsCollection selectedRows )
 		{
-			if ( this.at != null )
+			if ( this.selectedRowsChangeHandler != null )
 			{
 				SelectedRowsEventArgs e = new SelectedRowsEventArgs( selectedRows );
-				this.at( this, e );
+				this.selectedRowsChangeHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -393,7 +389,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool SelectedRowsChangeHandled()
 		{
-			return this.at != null;
+			return this.selectedRowsChangeHandler != null;
 		}
 
 		#endregion
@@ -411,14 +407,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.au += value;
+					this.sortColumnHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.au -= value;
+					this.sortColumnHandler -= value;
 				}
 			}
 		}
@@ -429,7 +425,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if ( this.SortColumnHandled() )
 			{
 				SortColumnEventArgs e = new SortColumnEventArgs( bandNo, columnNo );
-				this.au( this, e );
+				this.sortColumnHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -440,7 +436,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if ( this.SortColumnHandled() )
 			{
 				SortColumnEventArgs e = new SortColumnEventArgs( bandNo, columnNo, shiftKey );
-				this.au( this, e );
+				this.sortColumnHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -448,7 +444,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool SortColumnHandled()
 		{
-			return this.au != null;
+			return this.sortColumnHandler != null;
 		}
 
 		#endregion
@@ -463,24 +459,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.av += value;
+					this.unGroupColumnHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.av -= value;
+					this.unGroupColumnHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnUnGroupColumn( UltraGridColumn column )
 		{
-			if ( this.av != null )
+			if ( this.unGroupColumnHandler != null )
 			{
 				ColumnEventArgs e = new ColumnEventArgs( column );
-				this.av( this, e );
+				this.unGroupColumnHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -488,7 +484,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool UnGroupColumnHandled()
 		{
-			return this.av != null;
+			return this.unGroupColumnHandler != null;
 		}
 
 		#endregion
@@ -503,27 +499,27 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.aw += value;
+					this.updateGridHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.aw -= value;
+					this.updateGridHandler -= value;
 				}
 			}
 		}
 
 		public virtual void OnUpdateGrid( UltraWebGrid grid )
 		{
-			if ( this.aw != null )
-				this.aw( this, new UpdateEventArgs( grid ) );
+			if ( this.updateGridHandler != null )
+				this.updateGridHandler( this, new UpdateEventArgs( grid ) );
 		}
 
 		internal bool UpdateGridHandled()
 		{
-			return this.aw != null;
+			return this.updateGridHandler != null;
 		}
 
 		#endregion
@@ -538,27 +534,27 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.ax += value;
+					this.updateCellHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.ax -= value;
+					this.updateCellHandler -= value;
 				}
 			}
 		}
 
 		public virtual void OnUpdateCell( UltraGridCell cell, object oldValue )
 		{
-			if ( this.ax != null )
-				this.ax( this, new CellEventArgs( cell, oldValue ) );
+			if ( this.updateCellHandler != null )
+				this.updateCellHandler( this, new CellEventArgs( cell, oldValue ) );
 		}
 
 		internal bool UpdateCellHandled()
 		{
-			return this.ax != null;
+			return this.updateCellHandler != null;
 		}
 		#endregion
 
@@ -571,27 +567,27 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.ay += value;
+					this.updateCellBatchHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.ay -= value;
+					this.updateCellBatchHandler -= value;
 				}
 			}
 		}
 
 		public virtual void OnUpdateCellBatch( UltraGridCell cell, object oldValue)
 		{
-			if ( this.ay != null )
-				this.ay( this, new CellEventArgs( cell, oldValue) );
+			if ( this.updateCellBatchHandler != null )
+				this.updateCellBatchHandler( this, new CellEventArgs( cell, oldValue) );
 		}
 
 		internal bool UpdateCellBatchHandled()
 		{
-			return this.ay != null;
+			return this.updateCellBatchHandler != null;
 		}
 		#endregion
 
@@ -605,24 +601,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.az += value;
+					this.updateRowHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.az -= value;
+					this.updateRowHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnUpdateRow( UltraGridRow row, object oldRow )
 		{
-			if ( this.az != null )
+			if ( this.updateRowHandler != null )
 			{
 				RowEventArgs e = new RowEventArgs( row, oldRow );
-				this.az( this, e );
+				this.updateRowHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -630,7 +626,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool UpdateRowHandled()
 		{
-			return this.az != null;
+			return this.updateRowHandler != null;
 		}
 
 		#endregion
@@ -645,24 +641,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.ba += value;
+					this.updateRowBatchHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.ba -= value;
+					this.updateRowBatchHandler -= value;
 				}
 			}
 		}
 
 		public virtual bool OnUpdateRowBatch( UltraGridRow row, object oldRow )
 		{
-			if ( this.ba != null )
+			if ( this.updateRowBatchHandler != null )
 			{
 				RowEventArgs e = new RowEventArgs( row, oldRow );
-				this.ba( this, e );
+				this.updateRowBatchHandler( this, e );
 				return e.Cancel;
 			}
 			return false;
@@ -670,7 +666,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool UpdateRowBatchHandled()
 		{
-			return this.ba != null;
+			return this.updateRowBatchHandler != null;
 		}
 
 		#endregion
@@ -685,27 +681,27 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.bb += value;
+					this.demandLoadHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.bb -= value;
+					this.demandLoadHandler -= value;
 				}
 			}
 		}
 
 		public virtual void OnDemandLoad( UltraGridRow row )
 		{
-			if ( this.bb != null )
-				this.bb( this, new RowEventArgs( row ) );
+			if ( this.demandLoadHandler != null )
+				this.demandLoadHandler( this, new RowEventArgs( row ) );
 		}
 
 		internal bool DemandLoadHandled()
 		{
-			return this.bb != null;
+			return this.demandLoadHandler != null;
 		}
 
 		#endregion
@@ -719,14 +715,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.bc += value;
+					this.gridEventHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.bc -= value;
+					this.gridEventHandler -= value;
 				}
 			}
 		}
@@ -750,14 +746,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				lock( this )
 				{
-					this.bd += value;
+					this.templatedColumnRestoredHandler += value;
 				}
 			}
 			remove
 			{
 				lock( this )
 				{
-					this.bd -= value;
+					this.templatedColumnRestoredHandler -= value;
 				}
 			}
 		}
@@ -768,8 +764,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="column">New templated column.</param>
 		public virtual void OnTemplatedColumnRestored( UltraGridColumn column )
 		{
-			if ( this.bd != null )
-				this.bd( this, new ColumnEventArgs( column ) );
+			if ( this.templatedColumnRestoredHandler != null )
+				this.templatedColumnRestoredHandler( this, new ColumnEventArgs( column ) );
 		}
 
 		/// <summary>
@@ -777,7 +773,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		internal bool TemplatedColumnRestoredHandled()
 		{
-			return this.bd != null;
+			return this.templatedColumnRestoredHandler != null;
 		}
 
 		#endregion

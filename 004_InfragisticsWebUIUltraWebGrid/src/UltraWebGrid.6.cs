@@ -14,7 +14,6 @@ using System.ComponentModel.Design;
 using System.Resources;
 using System.Security.Permissions;
 using Infragistics.WebUI.Shared;
-using Infragistics.WebUI.UltraWebNavigator;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {

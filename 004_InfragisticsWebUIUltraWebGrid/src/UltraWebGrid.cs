@@ -12,16 +12,13 @@ using System.Security.Permissions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Infragistics.WebUI.UltraWebGrid.Design;
 using System.Web.UI.HtmlControls;
 using System.Web.Configuration;
 
 using System.Security;
 using Infragistics.WebUI.Shared;
-using Infragistics.WebUI.Util;
 using Infragistics.WebUI.Design;
 using Infragistics.WebUI.Util.Serialization;
-using Infragistics.ServerSupport;
 
 using Infragistics.WebUI.CalcEngine;
 
