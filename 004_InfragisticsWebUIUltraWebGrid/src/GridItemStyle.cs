@@ -33,7 +33,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 		}
 
-		public GridItemStyle(bool trackViewState) : base(new StateBag())
+		public GridItemStyle(bool trackViewState)
 		{
 			if (trackViewState)
 				((IStateManager)this).TrackViewState();

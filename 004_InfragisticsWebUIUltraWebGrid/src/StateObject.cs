@@ -20,10 +20,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 		}
 
+		/// <summary>
+		/// With trackViewState, the bag and the styles track from their creation on.
+		/// </summary>
 		protected StateObject(bool trackViewState)
 		{
-			if (trackViewState)
-				this.TrackViewState();
+			this.isTrackingViewState = trackViewState;
 		}
 
 		protected StateBag ViewState

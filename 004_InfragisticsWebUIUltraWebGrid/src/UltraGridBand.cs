@@ -42,6 +42,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			this.columns = new ColumnsCollection(this);
 			this.sortedColumns.setBand(this);
+			if (trackViewState)
+			{
+				((IStateManager)this.columns).TrackViewState();
+				((IStateManager)this.sortedColumns).TrackViewState();
+			}
 		}
 
 		public UltraGridLayout Layout

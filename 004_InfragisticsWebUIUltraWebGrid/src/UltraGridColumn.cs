@@ -213,7 +213,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			get
 			{
 				if (this.header == null)
+				{
 					this.header = new ColumnHeader(this);
+					if (this.IsTrackingViewState)
+						((IStateManager)this.header).TrackViewState();
+				}
 				return this.header;
 			}
 		}
@@ -223,7 +227,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			get
 			{
 				if (this.footer == null)
+				{
 					this.footer = new ColumnFooter(this);
+					if (this.IsTrackingViewState)
+						((IStateManager)this.footer).TrackViewState();
+				}
 				return this.footer;
 			}
 		}

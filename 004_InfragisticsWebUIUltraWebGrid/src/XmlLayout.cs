@@ -88,7 +88,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			bool open = false;
 			foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(obj))
 			{
-				if (property.PropertyType != typeof(GridItemStyle) || !XmlLayout.HasStyle(obj, property.Name))
+				if (property.PropertyType != typeof(GridItemStyle) || !XmlLayout.HasStyle(obj, property.Name) || ((GridItemStyle)property.GetValue(obj)).IsEmpty(true))
 					continue;
 				if (!open)
 					writer.WriteStartElement("Styles");
@@ -182,6 +182,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if (lo.Bands[b] == null)
 						lo.Bands.Add(new UltraGridBand(lo.IsTrackingViewState));
+					lo.Bands[b].Layout = lo;
 					this.ReadBand(element, lo.Bands[b++]);
 				}
 			}
