@@ -159,7 +159,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			UltraGridBand band = lo.Bands[level];
 			UltraGridRow row = new UltraGridRow(lo.IsTrackingViewState);
-			rows.Add(row, false, true);
+			rows.Add(row, false, false);
 			row.DataSourceIndex = index;
 			PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
 			foreach (UltraGridColumn column in band.Columns)

@@ -42,6 +42,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				this.FindEditors();
 				this.RenderCSSClasses();
+				if (!grid.IsXmlHttpRequest && HasRowSelectorStyle(this.lo.Rows))
+				{
+					iwl("<style type=\"text/css\"><!--");
+					this.RenderRowCellCSSClasses(this.lo.Rows);
+					iwl("--></style>");
+				}
+				if (this.lo.Pager.AllowPaging && this.lo.EnableInternalRowsManagement && !this.lo.Pager.AllowCustomPaging)
+					grid.CalculatePageCount();
 			}
 
 			StringBuilder frame = new StringBuilder(this.writeStyles(this.lo.FrameStyle, ""));
@@ -64,6 +72,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.RenderPager();
 			outdent();
 			wl("</div>");
+		}
+
+		private static bool HasRowSelectorStyle(RowsCollection rows)
+		{
+			foreach (UltraGridRow row in rows)
+				if (row.HasRowSelectorStyle || (row.HasChildRows && HasRowSelectorStyle(row.Rows)))
+					return true;
+			return false;
 		}
 
 		/// <summary>

@@ -118,13 +118,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		}
 
 		/// <summary>
-		/// Appends the row. trackChange logs the addition while tracking; setParent makes this
-		/// collection the row's parent collection.
+		/// Appends the row and makes this collection its parent. trackChange logs the addition
+		/// while tracking, as the addition of a new row (not one from the data) when isNew.
 		/// </summary>
-		public int Add(UltraGridRow row, bool trackChange, bool setParent)
+		public int Add(UltraGridRow row, bool trackChange, bool isNew)
 		{
 			int index = this.list.Add(row);
-			this.Added(row, index, trackChange, setParent);
+			this.Added(row, index, trackChange, isNew);
 			return index;
 		}
 
@@ -144,18 +144,17 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public void Insert(int index, UltraGridRow row, bool trackChange)
 		{
 			this.list.Insert(index, row);
-			this.Added(row, index, trackChange, true);
+			this.Added(row, index, trackChange, false);
 		}
 
-		private void Added(UltraGridRow row, int index, bool trackChange, bool setParent)
+		private void Added(UltraGridRow row, int index, bool trackChange, bool isNew)
 		{
-			if (setParent)
-				row.setParentCollection(this);
+			row.setParentCollection(this);
 			if (this.isTrackingViewState)
 			{
 				((IStateManager)row).TrackViewState();
 				if (trackChange)
-					this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)index, 0));
+					this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)index, (ushort)(isNew ? 1 : 0)));
 			}
 		}
 

@@ -248,7 +248,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				for (int i = 0; i < source.Rows.Count; i++)
 				{
 					UltraGridRow child = source.Rows[i] is GroupByRow ? new GroupByRow(this.IsTrackingViewState) : new UltraGridRow(this.IsTrackingViewState);
-					this.Rows.Add(child, false, true);
+					this.Rows.Add(child, false, false);
 					child.CopyFrom(source.Rows[i]);
 				}
 			}

@@ -25,6 +25,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.WriteObject(writer, lo, new UltraGridLayout());
 			foreach (string part in XmlLayout.Parts)
 			{
+				PropertyInfo has = typeof(UltraGridLayout).GetProperty("Has" + part);
+				if (has != null && !(bool)has.GetValue(lo, null))
+					continue;
 				object value = XmlLayout.Property(lo, part).GetValue(lo);
 				writer.WriteStartElement(part);
 				this.WriteObject(writer, value, Activator.CreateInstance(value.GetType(), true));
@@ -278,7 +281,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if (rowElement == null)
 					continue;
 				UltraGridRow row = rowElement.Name == "GroupByRow" ? new GroupByRow(lo.IsTrackingViewState) : new UltraGridRow(lo.IsTrackingViewState);
-				rows.Add(row, false, true);
+				rows.Add(row, false, false);
 				if (row is GroupByRow && rowElement.HasAttribute("Column"))
 					((GroupByRow)row).Column = rows.Band.Columns.FromKey(rowElement.GetAttribute("Column"));
 				if (rowElement.HasAttribute("DataKey"))
