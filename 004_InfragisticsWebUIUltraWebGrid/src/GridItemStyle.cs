@@ -18,7 +18,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			"HorizontalAlign", "VerticalAlign",
 			"PaddingLeft", "PaddingTop", "PaddingRight", "PaddingBottom",
 			"BorderWidthLeft", "BorderWidthTop", "BorderWidthRight", "BorderWidthBottom",
-			"BorderColorLeft", "BorderColorTop", "BorderColorRight", "BorderColorBottom"
+			"BorderColorLeft", "BorderColorTop", "BorderColorRight", "BorderColorBottom",
+			"Cursor"
 		};
 
 		/// <summary>
@@ -57,6 +58,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 				return o == null ? VerticalAlign.NotSet : (VerticalAlign)o;
 			}
 			set { this.ViewState["VerticalAlign"] = value; }
+		}
+
+		public Infragistics.WebUI.Shared.Cursors Cursor
+		{
+			get
+			{
+				object o = this.ViewState["Cursor"];
+				return o == null ? Infragistics.WebUI.Shared.Cursors.NotSet : (Infragistics.WebUI.Shared.Cursors)o;
+			}
+			set { this.ViewState["Cursor"] = value; }
 		}
 
 		public PaddingInfo Padding

@@ -149,6 +149,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 	}
 
 	/// <summary>
+	/// Design-time editor of a grid's rows (those of a combo's drop-down).
+	/// </summary>
+	public class RowsEditor : CollectionEditor
+	{
+		public RowsEditor(Type type) : base(type) {}
+
+		protected override Type CreateCollectionItemType()
+		{
+			return typeof(UltraGridRow);
+		}
+	}
+
+	/// <summary>
 	/// Design-time editor that picks an image file.
 	/// </summary>
 	public class FilePathUIEditor : System.Windows.Forms.Design.FileNameEditor

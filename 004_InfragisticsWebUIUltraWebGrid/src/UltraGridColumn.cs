@@ -385,6 +385,32 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 		}
 
+		/// <summary>
+		/// The first cell of this column, in row order through every level, whose text is text;
+		/// with ignoreCase in any case, without wholeText a text that starts with it. Null when no
+		/// cell matches.
+		/// </summary>
+		public UltraGridCell Find(string text, bool ignoreCase, bool wholeText)
+		{
+			if (text == null || this.Band == null || this.Band.Layout == null)
+				return null;
+			return Find(this.Band.Layout.Rows, text, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal, wholeText);
+		}
+
+		private UltraGridCell Find(RowsCollection rows, string text, StringComparison comparison, bool wholeText)
+		{
+			foreach (UltraGridRow row in rows)
+			{
+				string cellText = row.Band == this.Band && !(row is GroupByRow) ? row.GetCellText(this) : null;
+				if (cellText != null && (wholeText ? string.Equals(cellText, text, comparison) : cellText.StartsWith(text, comparison)))
+					return row.Cells[this.Index];
+				UltraGridCell cell = row.HasChildRows ? Find(row.Rows, text, comparison, wholeText) : null;
+				if (cell != null)
+					return cell;
+			}
+			return null;
+		}
+
 		internal ReferenceNode GetDesignerReferences()
 		{
 			ReferenceNode node = new ReferenceNode();
@@ -571,6 +597,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			get { return this.webCombo; }
 			set { this.webCombo = value; }
 		}
+
+		/// <summary>
+		/// The text of the row a combo editing the column shows first, standing for no choice.
+		/// </summary>
+		public string Prompt { get { return Get<string>("Prompt", null); } set { Set("Prompt", value); } }
 
 		public GridItemStyle Style { get { return GetStyle("Style"); } }
 		public bool HasStyle { get { return HasStyle("Style"); } }

@@ -208,6 +208,14 @@ namespace Infragistics.WebUI.WebCombo
 			return "";
 		}
 
+		// the class and style attributes of the combo's outer element: its style, then the
+		// control's own CSS (such as the absolute position OnPreRender adds)
+		internal string writeControlAttributes()
+		{
+			return (rp.Style.CssClass.Length > 0 ? " class=\"" + rp.Style.CssClass + "\"" : "") + " style=\"" + writeStyles(rp.Style, "")
+				+ (rp.combo == null ? "" : rp.combo.Style.Value) + "\"";
+		}
+
 		// write the hidden variable to store datafield values
 		internal void writeHiddenDataField()
 		{

@@ -26,6 +26,7 @@ namespace Infragistics.WebUI.CalcEngine
 	public interface IUltraCalcParticipant
 	{
 		void RecreateReference();
+		IUltraCalcManager CalcManager { get; set; }
 		IUltraCalcReference RootReference { get; }
 		bool SuppressCalcSettings { get; }
 		ReferenceNode GetDesignerReferences(IFormulaProvider formulaProvider);

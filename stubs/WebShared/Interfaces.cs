@@ -1,6 +1,7 @@
 // Stand-in for the interfaces of the maker's shared web library that the web controls implement
-// (Infragistics.WebUI, Infragistics.WebUI.Shared, Infragistics.WebUI.Design) and the design-time
-// attributes they carry. Only the members the controls call are declared.
+// (Infragistics.WebUI, Infragistics.WebUI.Shared, Infragistics.WebUI.Design), the design-time
+// attributes and editors they carry and the cursor names of their styles. Only the members the
+// controls call are declared.
 using System;
 using System.ComponentModel;
 
@@ -39,8 +40,21 @@ namespace Infragistics.WebUI.Shared
 	/// </summary>
 	public interface IProvidesEmbeddableEditor
 	{
+		string EditorID { get; }
+		string EditorClientID { get; }
+		bool CanEditType(Type type);
 		bool CanRenderType(Type type);
 		string RenderValue(object value);
+	}
+
+	/// <summary>
+	/// The mouse cursor a style shows; NotSet writes no cursor.
+	/// </summary>
+	public enum Cursors
+	{
+		NotSet,
+		Default,
+		Hand
 	}
 }
 
@@ -61,6 +75,21 @@ namespace Infragistics.WebUI.Design
 	public interface IProvideDesignTimeHtml
 	{
 		string GetDesignTimeHtml();
+	}
+
+	/// <summary>
+	/// Design time: a control whose drop-down part the designer can show or hide.
+	/// </summary>
+	public interface ICanDropDown
+	{
+		bool DropDownVisible { get; set; }
+	}
+
+	/// <summary>
+	/// Design time: the editor of image and file path properties; it picks a file.
+	/// </summary>
+	public class FilePathUIEditor : System.Windows.Forms.Design.FileNameEditor
+	{
 	}
 
 	/// <summary>
