@@ -186,8 +186,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Declare(css, nl, "text-align", style.HorizontalAlign.ToString().ToLower());
 			if (style.VerticalAlign != VerticalAlign.NotSet)
 				Declare(css, nl, "vertical-align", style.VerticalAlign == VerticalAlign.Middle ? "middle" : style.VerticalAlign.ToString().ToLower());
-			if (style.Cursor != Infragistics.WebUI.Shared.Cursors.NotSet)
-				Declare(css, nl, "cursor", style.Cursor == Infragistics.WebUI.Shared.Cursors.Hand ? "pointer" : "default");
+			if (style.Cursor == Infragistics.WebUI.Shared.Cursors.Hand)
+				Declare(css, nl, "cursor", "pointer");
 			PaddingInfo padding = style.Padding;
 			Declare(css, nl, "padding-left", padding.Left.IsEmpty ? null : padding.Left.ToString());
 			Declare(css, nl, "padding-top", padding.Top.IsEmpty ? null : padding.Top.ToString());

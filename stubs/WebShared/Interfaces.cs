@@ -53,7 +53,6 @@ namespace Infragistics.WebUI.Shared
 	public enum Cursors
 	{
 		NotSet,
-		Default,
 		Hand
 	}
 }

@@ -112,10 +112,5 @@ namespace Infragistics.WebUI.Shared
 			this.majorVersion = majorVersion;
 			this.minorVersion = minorVersion;
 		}
-
-		public override string ToString()
-		{
-			return this.name + " " + this.majorVersion + "." + this.minorVersion;
-		}
 	}
 }
