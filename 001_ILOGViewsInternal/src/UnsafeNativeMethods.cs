@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace ILOG.Views.Internal
 {
@@ -20,6 +22,32 @@ namespace ILOG.Views.Internal
 	  return address;
       }
       return string.Empty;
+    }
+
+    public const int WM_LBUTTONDOWN = 0x0201;
+    public const int WM_LBUTTONDBLCLK = 0x0203;
+    public const int WM_CAPTURECHANGED = 0x0215;
+
+    private const int SW_HIDE = 0;
+
+    // The working area (the screen less its task bars) of the screen holding a point.
+    public static Rectangle GetWorkingArea (Point pt)
+    {
+      return Screen.FromPoint (pt).WorkingArea;
+    }
+
+    // Shows or hides a window; under Mono (no user32) through its control, which Mono shows
+    // without a separate activation. Returns whether the window was visible.
+    public static bool ShowWindow (IntPtr hWnd, int nCmdShow)
+    {
+      if (Type.GetType ("Mono.Runtime") == null)
+	return Win32ShowWindow (hWnd, nCmdShow);
+      Control control = Control.FromHandle (hWnd);
+      if (control == null)
+	return false;
+      bool visible = control.Visible;
+      control.Visible = nCmdShow != SW_HIDE;
+      return visible;
     }
 
     public enum DeviceCapSettings
@@ -80,6 +108,8 @@ namespace ILOG.Views.Internal
       public float X, Y, Width, Height;
     }
 
+    [DllImport ("user32", EntryPoint = "ShowWindow")]
+    private static extern bool Win32ShowWindow (IntPtr hWnd, int nCmdShow);
     [DllImport ("gdi32", EntryPoint = "GetDeviceCaps")]
     private static extern int Win32GetDeviceCaps (IntPtr hDC, int index);
     [DllImport ("gdiplus")]

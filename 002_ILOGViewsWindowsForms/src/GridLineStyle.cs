@@ -34,6 +34,14 @@ namespace ILOG.Views.Windows.Forms {
     /// <summary>
     /// A dash-dot-dot line.
     /// </summary>
-    DashDotDot
+    DashDotDot,
+    // The names 003 uses for the same styles.
+    Hidden = None,
+    Cross = Solid,
+    Dashed = Dash,
+    ShortDash = Dash,
+    DotLine = Dot,
+    LightDot = Dot,
+    StippledLine = Dot
   }
 }

@@ -17,6 +17,13 @@ namespace ILOG.Views.Windows.Forms {
     /// <summary>
     /// The scroll bar is visible only when needed.
     /// </summary>
-    AsNeeded
+    AsNeeded,
+    // The names 003 uses for the same settings.
+    Always = Visible,
+    Permanent = Visible,
+    None = Hidden,
+    Auto = AsNeeded,
+    Automatic = AsNeeded,
+    All = AsNeeded
   }
 }

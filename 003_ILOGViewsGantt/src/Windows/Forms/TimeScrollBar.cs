@@ -10,6 +10,7 @@ using ILOG.Views;
 using ILOG.Views.Gantt;
 using ILOG.Views.Internal;
 using ILOG.Views.Internal.Drawing;
+using ILOG.Views.Windows.Forms;
 
 namespace ILOG.Views.Gantt.Windows.Forms
 {
