@@ -205,6 +205,14 @@ namespace ILOG.Views.Windows.Forms
             _columnsModified = false;
         }
 
+        /// <summary>
+        /// Marks the current columns as the defaults, which are not serialized.
+        /// </summary>
+        internal void ResetColumnsModified()
+        {
+            _columnsModified = false;
+        }
+
         private void ColumnsChanged(object sender, TableColumnsChangeEventArgs e)
         {
             _columnsModified = true;

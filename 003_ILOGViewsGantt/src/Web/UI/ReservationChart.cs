@@ -238,7 +238,7 @@ namespace ILOG.Views.Gantt.Web.UI {
         /// <summary>
         /// Moves a reservation down.
         /// </summary>
-        public void MoveResourceDown(IReservation reservation) {
+        public void MoveReservationDown(IReservation reservation) {
             // This forwards to MoveReservationDown even though the method name says resource.
             this.InnerControl.MoveReservationDown(reservation);
         }

@@ -12,7 +12,6 @@ using ILOG.Views.Gantt.Data;
 using ILOG.Views.Internal.Collections;
 using IResource = ILOG.Views.Gantt.Data.IResource;
 using IActivity = ILOG.Views.Gantt.Data.IActivity;
-using ILOG.Views.Data;
 using ILOG.Views.Windows.Forms;
 using ILOG.Views.Windows.Forms.Design;
 
@@ -931,7 +930,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
 		/// <remarks>
 		/// The InfoColumn for the gantt table.
 		/// </remarks>
-		protected override void RowsChanged (object[] nodes, int[] indexes,
+		protected internal override void RowsChanged (object[] nodes, int[] indexes,
 			string property)
 		{
 			// With no node list, or more than 10 changed nodes, the whole column is repainted
@@ -988,7 +987,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
 		/// <remarks>
 		/// When an activity is moved, tooltips must be changed and re-displayed.
 		/// </remarks>
-		protected override bool ShouldInvalidateColumn (string property)
+		protected internal override bool ShouldInvalidateColumn (string property)
 		{
 			// Every property change repaints the column, because icons and tooltips such as
 			// completion and constraint dates depend on many activity properties.
