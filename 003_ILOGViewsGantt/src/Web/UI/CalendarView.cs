@@ -602,11 +602,11 @@ namespace ILOG.Views.Gantt.Web.UI
         {
             get
             {
-                return InnerControl.FlatStyle;
+                return (ILOG.Views.Web.UI.FlatStyle)InnerControl.FlatStyle;
             }
             set
             {
-                InnerControl.FlatStyle = value;
+                InnerControl.FlatStyle = (System.Windows.Forms.FlatStyle)value;
             }
         }
 

@@ -11,22 +11,15 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 
-using ILOG.Diagrams;
-#if !ILOG_GANTTWEB_LIB
-using ILOG.Views.Web.Internal;
-#endif
 using ILOG.Views.Internal;
 using ILOG.Views;
 using ILOG.Views.Web.UI;
-using ILOG.Views.Web.UI.Internal;
 using ILOG.Views.Gantt.Data;
 using ILOG.Views.Gantt.Windows.Forms;
 using ILOG.Views.Gantt.Windows.Forms.Printing;
 using ILOG.Views.Windows.Forms;
 using ILOG.Views.Windows;
-using ILOG.Views.Gantt.Windows.Forms.Internal;
 using ILOG.Views.Gantt.Windows.Forms.Design;
-using ILOG.Views.Web.Util;
 
 namespace ILOG.Views.Gantt.Web.UI
 {
@@ -38,7 +31,9 @@ namespace ILOG.Views.Gantt.Web.UI
     [
     DesignerAttribute("ILOG.Views.Gantt.Web.UI.Design.HierarchyChartDesigner"),
     LicenseProvider(typeof(ILOGWinFormsLicenseProvider)),
-    DefaultProperty("GanttModel")
+    DefaultProperty("GanttModel"),
+    ParseChildren(false),
+    PersistChildren(false)
     ]
     public abstract class HierarchyChart : ILOG.Views.Web.UI.ImageControl,
         ITimeScrollable, ITimeLine,
@@ -1028,11 +1023,11 @@ namespace ILOG.Views.Gantt.Web.UI
         {
             get
             {
-                return InnerControl.FlatStyle;
+                return (ILOG.Views.Web.UI.FlatStyle)InnerControl.FlatStyle;
             }
             set
             {
-                InnerControl.FlatStyle = value;
+                InnerControl.FlatStyle = (System.Windows.Forms.FlatStyle)value;
             }
         }
 

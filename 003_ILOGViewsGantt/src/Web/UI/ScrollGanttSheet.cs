@@ -22,6 +22,7 @@ namespace ILOG.Views.Gantt.Web.UI {
 	[Designer("ILOG.Views.Gantt.Web.UI.Design.ScrollGanttSheetDesigner")]
 	[DefaultPropertyAttribute("RowController")]
 	[LicenseProvider(typeof(ILOGWinFormsLicenseProvider))]
+	[ParseChildren(false), PersistChildren(false)]
 	public abstract class ScrollGanttSheet : ImageControl, ITimeScrollable, ITimeLine {
 		ILOG.Views.Gantt.Windows.Forms.ScrollGanttSheet _innerControl;
 		
@@ -722,8 +723,8 @@ namespace ILOG.Views.Gantt.Web.UI {
 		[Localizable(true)]
 		[ViewStateProperty]
 		public ILOG.Views.Web.UI.FlatStyle FlatStyle {
-			set { InnerControl.FlatStyle = value;}
-			get { return InnerControl.FlatStyle;}
+			set { InnerControl.FlatStyle = (System.Windows.Forms.FlatStyle)value;}
+			get { return (ILOG.Views.Web.UI.FlatStyle)InnerControl.FlatStyle;}
 		}
 
 		/// <summary>

@@ -63,6 +63,7 @@ namespace ILOG.Views.Gantt.Web.UI
     [ Designer("ILOG.Views.Gantt.Web.UI.Design.TimeControlDesigner") ]
     [ DefaultEvent("TimeLineChanged") ]
     [ DefaultProperty("TimeLine") ]
+    [ ParseChildren(false), PersistChildren(false) ]
     public abstract class TimeControl : ImageControl, ITimeScrollable, ITimeLine
     {
         /// <summary>

@@ -156,11 +156,11 @@ namespace ILOG.Views.Gantt.Web.UI
         {
             get
             {
-                return this.InnerControl.FlatStyle;
+                return (FlatStyle)this.InnerControl.FlatStyle;
             }
             set
             {
-                this.InnerControl.FlatStyle = value;
+                this.InnerControl.FlatStyle = (System.Windows.Forms.FlatStyle)value;
             }
         }
 

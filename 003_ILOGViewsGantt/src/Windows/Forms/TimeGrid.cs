@@ -3,6 +3,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
     using System;
     using System.Collections;
     using System.ComponentModel;
+    using System.ComponentModel.Design.Serialization;
     using System.Drawing;
     using System.Drawing.Drawing2D;
 
@@ -299,6 +300,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
         }
 
         [Description("The date marked by the line.")]
+        [TypeConverter(typeof(DateConverter))]
         public DateTime Date
         {
             get { return _date; }
@@ -358,6 +360,27 @@ namespace ILOG.Views.Gantt.Windows.Forms
                 return;
             using (Pen pen = new Pen(_color, _width))
                 g.DrawLine(pen, x, rect.Top, x, rect.Bottom);
+        }
+    }
+
+    /// <summary>
+    /// Also describes a date as code (a DateTime made from its ticks), which the page parser
+    /// asks of the Date of a date indicator written in markup.
+    /// </summary>
+    internal class DateConverter : DateTimeConverter
+    {
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+        {
+            return destinationType == typeof(InstanceDescriptor) || base.CanConvertTo(context, destinationType);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture,
+            object value, Type destinationType)
+        {
+            if (destinationType == typeof(InstanceDescriptor) && value is DateTime)
+                return new InstanceDescriptor(typeof(DateTime).GetConstructor(new Type[] { typeof(long) }),
+                    new object[] { ((DateTime)value).Ticks });
+            return base.ConvertTo(context, culture, value, destinationType);
         }
     }
 
