@@ -121,6 +121,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RowFilterExpressionsChooseTheRows()
+		{
+			var chart = Chart(new GanttChart(false), GModel.Small());
+			chart.RowFilter = "Duration >= '08:00:00'";
+			Assert.Equal("p c", Rows(chart.GanttTable));
+			// A matching child shows under its parent.
+			chart.RowFilter = "Name LIKE 'a%' OR Name = 'c'";
+			Assert.Equal("p a c", Rows(chart.GanttTable));
+			chart.RowFilter = "StartTime > '2024-03-04 08:30' AND NOT (Name = 'b')";
+			Assert.Equal("c", Rows(chart.GanttTable));
+			Assert.Throws<ArgumentException>(() => chart.RowFilter = "Name = 'a' AND");
+			Assert.Throws<ArgumentException>(() => chart.RowFilter = "Name ~ 'a'");
+			Assert.Equal("c", Rows(chart.GanttTable));
+			chart.RowFilter = "";
+			Assert.Equal("p a b c", Rows(chart.GanttTable));
+		}
+
+		[Fact]
 		public void ActivitySheetDrawsAndHitsConstraintLinks()
 		{
 			GModel m = GModel.Small();
