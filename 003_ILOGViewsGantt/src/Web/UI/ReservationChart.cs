@@ -238,8 +238,7 @@ namespace ILOG.Views.Gantt.Web.UI {
         /// <summary>
         /// Moves a reservation down.
         /// </summary>
-        public void MoveResourceDown(IReservation reservation) {
-            // This forwards to MoveReservationDown even though the method name says resource.
+        public void MoveReservationDown(IReservation reservation) {
             this.InnerControl.MoveReservationDown(reservation);
         }
     }
