@@ -88,6 +88,10 @@ namespace Tests
 			Assert.True(Math.Abs((s.FirstVisibleTime - Day.AddDays(3)).TotalMinutes) < 1);
 			s.FirstVisibleTime = Day.AddDays(10);
 			Assert.True(Math.Abs((bar.GetTime(((ScrollBar)bar).Value) - Day.AddDays(10)).TotalMinutes) < 1);
+			// A negative margin or increment is refused, and the setting stays.
+			Assert.Throws<ArgumentOutOfRangeException>(() => bar.TimeMargin = -1);
+			Assert.Throws<ArgumentOutOfRangeException>(() => bar.SmallIncrement = -1);
+			Assert.Equal(50, bar.TimeMargin);
 		}
 
 		[Fact]

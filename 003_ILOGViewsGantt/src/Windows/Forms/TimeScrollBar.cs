@@ -464,7 +464,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
             }
             set
             {
-                if (_timeMargin < 0)
+                if (value < 0)
                 {
                     throw new ArgumentOutOfRangeException("value", "Cannot set a negative margin !");
                 }
@@ -503,7 +503,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
             }
             set
             {
-                if (_smallIncrement < 0)
+                if (value < 0)
                 {
                     throw new ArgumentOutOfRangeException("value", "Cannot set a negative increment !");
                 }
