@@ -1580,11 +1580,6 @@ namespace ILOG.Views.Gantt.Windows.Forms
             get { return _dragMode != DragMode.None; }
         }
 
-        internal IActivity DraggedActivity
-        {
-            get { return _dragActivity; }
-        }
-
         internal int DraggedRow
         {
             get { return _dragRow; }

@@ -112,11 +112,6 @@ namespace ILOG.Views.Gantt.Windows.Forms
                 Invalidate();
         }
 
-        internal bool IsUpdating
-        {
-            get { return _updating != 0; }
-        }
-
         /// <summary>
         /// Repaints unless updates are suspended.
         /// </summary>
