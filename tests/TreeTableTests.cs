@@ -146,9 +146,15 @@ namespace Tests
 			var t = Table(new KeyTable(), Model());
 			var events = new ArrayList();
 			t.SelectionChanged += (s, e) => events.Add(e.FirstIndex + "-" + e.LastIndex);
+			Assert.Equal(0, t.CurrentRow);
+			t.TreeModel = Model();
+			Assert.Equal(0, t.CurrentRow);
+			t.SelectionAdjusting = true;				// an empty batch
+			t.SelectionAdjusting = false;
 			Rectangle cell = t.GetCellBounds(1, 1);
 			t.OnImageClick(new Point(cell.X + 5, cell.Y + 3));
 			Assert.Equal(new[] { 1 }, t.GetSelection());
+			Assert.Equal(new[] { "1-1" }, events.ToArray());
 			t.Press(Keys.Down | Keys.Shift);
 			t.Press(Keys.Down | Keys.Shift);
 			Assert.Equal(new[] { 1, 2, 3 }, t.GetSelection());
@@ -217,6 +223,12 @@ namespace Tests
 			Assert.True(t.IsGroup(0));
 			Assert.False(t.IsGroup(1));
 			Assert.NotNull(t.TreeModelView.FindGroup("y"));
+			// A row with no kind goes into a group of its own.
+			var m = Model();
+			m.Find("b1").Kind = null;
+			var n = Table(new KeyTable(), m);
+			n.SetRowGroup(new DefaultRowGroup("Kind"));
+			Assert.Equal(9, n.RowCount);
 		}
 
 		[Fact]
@@ -232,6 +244,10 @@ namespace Tests
 				Rectangle last = t.GetRowBounds(t.RowCount - 1);
 				Assert.Equal(t.BackgroundColor.ToArgb(), image.GetPixel(last.X + 3, last.Bottom + 5).ToArgb());
 				Assert.Equal(t.HeaderBackColor.ToArgb(), image.GetPixel(t.GetColumnBounds(1).Right - 6, 3).ToArgb());
+				// The header's text is drawn at the automatic header height.
+				Rectangle header = new Rectangle(t.GetColumnBounds(0).X + 2, 2, t.GetColumnBounds(0).Width - 4, t.ColumnHeaderHeight - 4);
+				Assert.Contains(Enumerable.Range(header.X, header.Width).SelectMany(x => Enumerable.Range(header.Y, header.Height)
+					.Select(y => image.GetPixel(x, y).GetBrightness())), b => b < 0.4f);
 			}
 		}
 	}

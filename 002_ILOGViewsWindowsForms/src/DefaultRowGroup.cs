@@ -165,8 +165,9 @@ namespace ILOG.Views.Windows.Forms {
         for (int i=0; i<_values.Length; i++) {
           object obj = _values[i];
           // The hash is the sum of the value hashes, so equal key lists always hash alike; a null
-          // key value throws here.
-          _hashCode += obj.GetHashCode();
+          // key value adds nothing.
+          if (obj != null)
+            _hashCode += obj.GetHashCode();
           builder.Append(obj); 
           if (i != _values.Length - 1) {
             builder.Append(_GroupIDSeparator); 

@@ -61,6 +61,9 @@ namespace ILOG.Views.Windows.Forms
             _selectionAnchor = -1;
             _minSelectedIndex = MAX;
             _maxSelectedIndex = MIN;
+            _firstChangedIndex = _firstAdjustedIndex = MAX;
+            _lastChangedIndex = _lastAdjustedIndex = MIN;
+            _currentRow = -1;
             _ownerDrawArgs = new DrawTableCellEventArgs(null, Rectangle.Empty, -1, -1, null,
                 Color.Empty, Color.Empty, false);
             _columns = new TableColumnCollection(this);
@@ -1718,7 +1721,7 @@ namespace ILOG.Views.Windows.Forms
                     if (bounds.Right <= cells.Left || bounds.Left >= cells.Right)
                         continue;
                     PaintHeaderCell(g, bounds);
-                    bounds.Inflate(-2, -2);
+                    bounds.Inflate(-2, 0);
                     _columns[column].PaintHeader(g, bounds, fore, back, rtl);
                 }
                 // While a column is dragged, a bar marks where it would go.

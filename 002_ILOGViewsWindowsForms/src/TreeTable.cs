@@ -1204,9 +1204,8 @@ namespace ILOG.Views.Windows.Forms {
             if (this.RowCount != 0) {
                 StopEditing();
                 ClearSelection();
-                // The current row resets to 0 even though the table becomes empty. InsertRows
-                // clamps it later.
-                _currentRow = 0;
+                // No row is current in the empty table; InsertRows makes the first row current.
+                _currentRow = -1;
                 _selectionAnchor = -1;
                 _rows.Clear();
                 _rowIndexes.Clear();
