@@ -7,7 +7,9 @@ using System.Windows.Forms;
 using ILOG.Views.Gantt;
 using ILOG.Views.Gantt.Data;
 using ILOG.Views.Gantt.Windows.Forms;
+using ILOG.Views.Gantt.Windows.Forms.Printing;
 using ILOG.Views.Windows.Forms;
+using ILOG.Views.Windows.Forms.Printing;
 using Xunit;
 
 namespace Tests
@@ -49,6 +51,18 @@ namespace Tests
 			Assert.Throws<LicenseException>(() => new GanttTable());
 			Assert.Throws<LicenseException>(() => new LoadChart());
 			Assert.Throws<LicenseException>(() => new CalendarView());
+		}
+
+		[Fact]
+		public void AChartThatFitsOnOnePagePrintsOnePageThatSaysSo()
+		{
+			var chart = Chart(new GanttChart(false), GModel.Small());
+			var doc = new GanttPrintDocument(chart) { Header = new Header("Page &[Page] of &[Pages]", "", "") };
+			Bitmap[] pages = Preview.Pages(doc);
+			Assert.Single(pages);
+			var header = new Header("Page 1 of 1", "", "");
+			RectangleF area = doc.PrintingArea;
+			Assert.Equal(PrintTests.Expected(pages[0].Size, header, doc, area.Y), PrintTests.Band(pages[0], area, area.Y, header.Height));
 		}
 
 		[Fact]

@@ -89,6 +89,13 @@ namespace Tests
 		{
 			GModel m = GModel.Small();
 			GanttChart chart = Inner(m);
+			// A postback first restores the table's columns from the text the view state keeps.
+			var converter = new ILOG.Views.Internal.HtmlTextCollectionConverter();
+			var columns = (System.Collections.IList)converter.ConvertFrom(converter.ConvertTo(chart.TableColumns, typeof(string)));
+			chart.TableColumns.Clear();
+			foreach (ILOG.Views.Windows.Forms.TableColumn column in columns)
+				chart.TableColumns.Add(column);
+			Assert.Equal(new object[] { "Name", "a" }, new[] { chart.TableColumns[0].HeaderText, chart.TableColumns[0].GetColumnValueAtRow(1) });
 			chart.GanttTable.CollapseRow(0);
 			Assert.Equal(2, chart.RowCount);
 			Point box = TreeTableTests.ExpandBox(chart.GanttTable, 0, 0);

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Reflection;
 using ILOG.Views.Windows.Forms.Printing;
 using Xunit;
 
@@ -8,12 +9,17 @@ namespace Tests
 	// Prints like PrintDocument.Print with a preview controller, each page on a letter-sized
 	// bitmap (Mono's PrintDocument.Print and preview controller refuse to start when no printer is
 	// installed, so the begin-print and print-page loop is run here).
-	public class PreviewDocument : ExtendedPrintDocument
+	public static class Preview
 	{
-		public Bitmap[] Preview()
+		static void Call(PrintDocument doc, string method, object e)
+		{
+			typeof(PrintDocument).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(doc, new[] { e });
+		}
+
+		public static Bitmap[] Pages(PrintDocument doc)
 		{
 			var pages = new System.Collections.Generic.List<Bitmap>();
-			OnBeginPrint(new PrintEventArgs());
+			Call(doc, "OnBeginPrint", new PrintEventArgs());
 			PrintPageEventArgs e;
 			do
 			{
@@ -23,8 +29,8 @@ namespace Tests
 				{
 					g.Clear(Color.White);
 					e = new PrintPageEventArgs(g, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100),
-						DefaultPageSettings);
-					OnPrintPage(e);
+						doc.DefaultPageSettings);
+					Call(doc, "OnPrintPage", e);
 				}
 			} while (e.HasMorePages && pages.Count < 10);
 			return pages.ToArray();
@@ -34,7 +40,7 @@ namespace Tests
 	public class PrintTests
 	{
 		// The band [y, y + height) of the printing area in a page image, as ARGB values.
-		static int[] Band(Bitmap image, RectangleF area, float y, int height)
+		internal static int[] Band(Bitmap image, RectangleF area, float y, int height)
 		{
 			var pixels = new int[(int)area.Width * height];
 			for (int j = 0; j < height; j++)
@@ -44,7 +50,7 @@ namespace Tests
 		}
 
 		// The same band with a header of literal text drawn by HeaderFooter.Print.
-		static int[] Expected(Size size, HeaderFooter literal, ExtendedPrintDocument doc, float y)
+		internal static int[] Expected(Size size, HeaderFooter literal, ExtendedPrintDocument doc, float y)
 		{
 			using (var image = new Bitmap(size.Width, size.Height))
 			using (Graphics g = Graphics.FromImage(image))
@@ -59,12 +65,12 @@ namespace Tests
 		[Fact]
 		public void TwoPagesArePrintedWithHeaderAndFooterPatternsReplaced()
 		{
-			var doc = new PreviewDocument { Author = "Ann" };
+			var doc = new ExtendedPrintDocument { Author = "Ann" };
 			doc.Header = new Header("Page &[Page] of &[Pages]", "", "");
 			doc.Footer = new Footer("", "by &[Author]", "");
 			int content = 0;
 			doc.PrintPageContent += (s, e) => content++;
-			Bitmap[] pages = doc.Preview();
+			Bitmap[] pages = Preview.Pages(doc);
 			Assert.Equal(2, pages.Length);
 			Assert.Equal(2, content);
 			RectangleF area = doc.PrintingArea;

@@ -404,6 +404,11 @@ namespace ILOG.Views.Gantt.Windows.Forms
     /// </summary>
     internal class NameColumn : TableColumn
     {
+        // For a column recreated by its type, as from a web chart's view state.
+        public NameColumn()
+        {
+        }
+
         public NameColumn(string header, int width) : base(header, "Name")
         {
             Width = width;

@@ -21,6 +21,13 @@ namespace ILOG.Views.Gantt.Windows.Forms.Printing
 		public GanttPrintDocument(HierarchyChart chart)
 		{
 			_chart = chart;
+			// The page count is set when a page starts, before its header prints.
+			PrintPage += delegate
+			{
+				RectangleF area = ClientPrintingArea;
+				if (_image != null && area.Width > 0 && area.Height > 0)
+					SetPages(Math.Max(1, (int)Math.Ceiling(_image.Height / (area.Height / Math.Min(1, area.Width / _image.Width)))));
+			};
 		}
 
 		public HierarchyChart Chart
@@ -58,7 +65,6 @@ namespace ILOG.Views.Gantt.Windows.Forms.Printing
 				float scale = Math.Min(1, area.Width / _image.Width);
 				// The height of the image that fits on a page.
 				float pageHeight = area.Height / scale;
-				SetPages(Math.Max(1, (int)Math.Ceiling(_image.Height / pageHeight)));
 				float top = PageIndex * pageHeight;
 				RectangleF source = new RectangleF(0, top, _image.Width, Math.Min(pageHeight, _image.Height - top));
 				if (source.Height > 0)
