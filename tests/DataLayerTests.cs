@@ -117,6 +117,9 @@ namespace Tests
 			int direct = PMDatabase.AddEmployee("甲", "jia", 1, true);
 			int first = PMDatabase.AddEmployee("乙", "yi", dep, true);
 			PMDatabase.AddEmployee("丙", "bing", dep, true);
+			var persons = new ResiveModule();
+			Assert.Equal(2, persons.FillPerson(dep).Tables["person"].Rows.Count);
+			Assert.Equal("乙", persons.FillPerson(dep).Tables["person"].Rows[0]["Name"]);
 			var msg = new MsgCont { SendTo = "甲;工程部", SendToID = "e*" + direct + "," + dep, Title = "周报", Content = "c", SendTime = DateTime.Now, Important = true };
 			new MsgObj().InsertMessage(msg, "发送", 1);
 			string id = new MsgObj().SeeMessage("sendnote", 1).Tables["simpleobj"].Rows[0]["MessageID"].ToString();
@@ -187,14 +190,15 @@ namespace Tests
 			Assert.Equal(2, da.dropPlacebind().Tables["tablename"].Rows.Count);
 			Assert.Equal(3, da.dropTypebind().Tables["tablename"].Rows.Count);
 
-			new NoteDA().noteaddup(0, 1, "买票", DateTime.Today);
-			object note = new NoteDA().noteread(1).Tables["note5"].Rows[0]["NoteID"];
-			new NoteDA().noteaddup((int)note, 1, "退票", DateTime.Today);
-			SqlCommand fill = new NoteDA().notefill((int)note);
+			var notes = new NoteDA();
+			notes.noteaddup(0, 1, "买票", DateTime.Today);
+			object note = notes.noteread(1).Tables["note5"].Rows[0]["NoteID"];
+			notes.noteaddup((int)note, 1, "退票", DateTime.Today);
+			SqlCommand fill = notes.notefill((int)note);
 			fill.Connection.Open();
 			Assert.Equal(new object[] { "退票" }, PMDatabase.Column(fill.ExecuteReader(CommandBehavior.CloseConnection), "Content"));
-			new NoteDA().notedelete((int)note);
-			Assert.Equal(0, new NoteDA().noteread(1).Tables["note5"].Rows.Count);
+			notes.notedelete((int)note);
+			Assert.Equal(0, notes.noteread(1).Tables["note5"].Rows.Count);
 		}
 
 		/// <summary>A row as ScheduleDA's UpdateCommand takes it: added, accepted, then edited.</summary>
@@ -234,11 +238,15 @@ namespace Tests
 			log.DelOptLog((int)entry["LogID"]);
 			Assert.Equal(0, log.ReadOperationLog().Rows.Count);
 
-			new DbManagerLogininfo().insertLoginUser(new[] { "admin", "2024-01-02 08:00", "1", "", "127.0.0.1", "" });
-			DataRow login = new DbManagerLogininfo().Getalllogininfo().Rows[0];
+			var logins = new DbManagerLogininfo();
+			logins.insertLoginUser(new[] { "admin", "2024-01-02 08:00", "1", "", "127.0.0.1", "" });
+			logins.insertLoginUser(new[] { "admin", "2024-01-03 08:00", "1", "", "127.0.0.2", "" });
+			DataRow login = logins.Getalllogininfo().Rows[0];
 			Assert.Equal("127.0.0.1", login["IP"]);
-			new DbManagerLogininfo().dellogininfo(login["LoginID"].ToString());
-			Assert.Equal(0, new DbManagerLogininfo().Getalllogininfo().Rows.Count);
+			logins.dellogininfo(login["LoginID"].ToString());
+			DataTable left = logins.Getalllogininfo();
+			Assert.Equal(1, left.Rows.Count);
+			Assert.Equal("127.0.0.2", left.Rows[0]["IP"]);
 		}
 	}
 }

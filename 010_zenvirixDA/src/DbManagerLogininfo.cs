@@ -34,6 +34,8 @@ namespace zenvirix.DA
 		public  DataTable Getalllogininfo()
 		{
 			mycm.CommandText="GetLogInfo";
+			mycm.Parameters.Clear();
+			myds=new DataSet();
 			myda.Fill(myds,"GetLogInfo");
 			return myds.Tables["GetLogInfo"];
 		}
@@ -41,8 +43,7 @@ namespace zenvirix.DA
 		public  void  insertLoginUser(string[] Newlogin)
 		{
 			mycm.CommandText="insert_LogInfo";
-			// The parameters are added to the shared command and never cleared, so a second insert
-			// or delete on the same instance sends duplicate parameters and fails.
+			mycm.Parameters.Clear();
 			mycm.Parameters.Add(new SqlParameter("@UserID_1",SqlDbType.VarChar,50));
 			mycm.Parameters.Add(new SqlParameter("@Logintime_2",SqlDbType.VarChar,50));
 			mycm.Parameters.Add(new SqlParameter("@Valid_3",SqlDbType.VarChar,50));
@@ -62,9 +63,8 @@ namespace zenvirix.DA
 		public void dellogininfo(string LoginID)
 		{
 			mycm.CommandText="delete_LogInfo";
+			mycm.Parameters.Clear();
 			mycm.Parameters.Add(new SqlParameter("@LoginID_1",SqlDbType.VarChar,50));
-			// Index 0 is correct only when this is the first call on the instance; after
-			// insertLoginUser it points at @UserID_1.
 			mycm.Parameters[0].Value=LoginID;
 			int result;
 			result=mycm.ExecuteNonQuery();

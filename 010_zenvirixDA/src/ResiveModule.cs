@@ -30,8 +30,7 @@ namespace zenvirix.DA
 
 			SqlParameter parameterDepartID = new SqlParameter("@DepartID", SqlDbType.Int);
 			parameterDepartID.Value = DepartID;
-			// The parameter is added to a reused SelectCommand, so a second call on the same
-			// instance adds a second @DepartID and the call fails.
+			selectCMD.Parameters.Clear();
 			selectCMD.Parameters.Add(parameterDepartID);
 
 			// ¿¬°áÀ» ¼³Á¤ÇÕ´Ï´Ù.		

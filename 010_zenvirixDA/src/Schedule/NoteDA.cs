@@ -31,8 +31,7 @@ namespace zenvirix.DA.Schedule
 			con.Value = EmpID; 
 			sqlc.Parameters.Add(con);
 
-			// objdataset is a field, so repeated calls on one instance append rows to the same
-			// "note5" table instead of starting empty.
+			objdataset = new DataSet();
 			objadapter.Fill(objdataset, "note5");
 
 			return objdataset;
