@@ -139,6 +139,7 @@ namespace Tests
 			Assert.Equal("N2", copy.Bands[1].Columns[2].Format);
 			Assert.True(copy.Bands[1].HeaderStyle.Font.Bold);
 			Assert.Equal(3, copy.Rows[0].Rows[2].Cells[2].Value);
+			Assert.Equal(2, copy.Rows[1].DataKey);
 		}
 	}
 }

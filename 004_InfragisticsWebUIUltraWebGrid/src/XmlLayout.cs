@@ -135,7 +135,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if (groupByRow != null && groupByRow.Column != null)
 					writer.WriteAttributeString("Column", groupByRow.Column.Key);
 				if (row.DataKey != null)
-					writer.WriteAttributeString("DataKey", row.DataKey.ToString());
+				{
+					writer.WriteAttributeString("DataKey", TypeDescriptor.GetConverter(row.DataKey).ConvertToInvariantString(row.DataKey));
+					writer.WriteAttributeString("DataKeyType", row.DataKey.GetType().FullName);
+				}
 				if (row.Expanded)
 					writer.WriteAttributeString("Expanded", "True");
 				foreach (UltraGridCell cell in row.Cells)
@@ -285,7 +288,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if (row is GroupByRow && rowElement.HasAttribute("Column"))
 					((GroupByRow)row).Column = rows.Band.Columns.FromKey(rowElement.GetAttribute("Column"));
 				if (rowElement.HasAttribute("DataKey"))
-					row.DataKey = rowElement.GetAttribute("DataKey");
+					row.DataKey = TypeDescriptor.GetConverter(Type.GetType(rowElement.GetAttribute("DataKeyType"))).ConvertFromInvariantString(rowElement.GetAttribute("DataKey"));
 				row.Expanded = rowElement.GetAttribute("Expanded") == "True";
 				foreach (XmlNode cellNode in rowElement.ChildNodes)
 				{
