@@ -14,7 +14,7 @@ namespace Tests
 	/// <summary>A copy of Web/ installed by 007's Installer (driven as installutil drives it) and served by the web host.</summary>
 	public class InstalledSite : IDisposable
 	{
-		public const string Url = "http://127.0.0.1:8093/PM/default.aspx";
+		public const string Url = "http://localhost:8093/PM/default.aspx";
 		readonly Process host;
 
 		public InstalledSite()

@@ -40,6 +40,7 @@ namespace WebHost
 		{
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add(prefix);
+			listener.Prefixes.Add(prefix.Replace("127.0.0.1", "localhost"));
 			listener.Start();
 			Console.WriteLine("Serving " + physical + " at " + prefix.TrimEnd('/') + vdir);
 			while (true)
