@@ -229,6 +229,18 @@ namespace Tests
 			var n = Table(new KeyTable(), m);
 			n.SetRowGroup(new DefaultRowGroup("Kind"));
 			Assert.Equal(9, n.RowCount);
+			// Its group reads as an empty key; the grouped table paints and sorts both ways.
+			Assert.Equal("Kind : x a a11 a2 Kind : y a1 b Kind :  b1", Rows(n));
+			n.ToImage().Dispose();
+			n.SortRows(null, "Name", true, -1);
+			Assert.Equal("Kind :  b1 Kind : x a a11 a2 Kind : y a1 b", Rows(n));
+			n.SortRows(null, "Name", false, -1);
+			Assert.Equal("Kind : y b a1 Kind : x a2 a11 a Kind :  b1", Rows(n));
+			Func<string> groups = () => string.Join("|", Enumerable.Range(0, n.RowCount).Where(n.IsGroup).Select(n.GetValueAt));
+			n.SortRows(null, "Kind", true, -1);
+			Assert.Equal("Kind : |Kind : x|Kind : y", groups());
+			n.SortRows(null, "Kind", false, -1);
+			Assert.Equal("Kind : y|Kind : x|Kind : ", groups());
 		}
 
 		[Fact]

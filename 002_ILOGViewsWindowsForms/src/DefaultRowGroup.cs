@@ -80,9 +80,8 @@ namespace ILOG.Views.Windows.Forms {
     /// <param name="mappingName">The name of the mapping corresponding to value.</param>
     /// <returns>A <see cref="T:System.String"/> that represents the group.</returns>
     protected virtual string ConvertToString(object value, string mappingName) {
-      // A null value throws here; groups only reach this method with values that already hashed
-      // without error.
-      return mappingName + " : " + value.ToString();
+      // A null value (a row with an empty cell) reads as an empty string.
+      return mappingName + " : " + value;
     }
     /// <summary>
     /// Occurs when the group changes.
@@ -225,9 +224,10 @@ namespace ILOG.Views.Windows.Forms {
         InternalGroup group = (InternalGroup) o;
         IComparable value = Value as IComparable;
         if (value == null) {
-          // Values that are not IComparable are ordered by their string form; the cast throws if
-          // the other object is not an InternalGroup.
-          return (Value.ToString()).CompareTo(group.Value.ToString()); 
+          // Values that are not IComparable, and null values, are ordered by their string form
+          // (null reads as an empty string); the cast throws if the other object is not an
+          // InternalGroup.
+          return Convert.ToString(Value).CompareTo(Convert.ToString(group.Value)); 
         } else {
           return value.CompareTo(group.Value); 
         }
