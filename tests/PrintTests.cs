@@ -63,7 +63,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TwoPagesArePrintedWithHeaderAndFooterPatternsReplaced()
+		public void APlainDocumentPrintsOnePageWithHeaderAndFooterPatternsReplaced()
 		{
 			var doc = new ExtendedPrintDocument { Author = "Ann" };
 			doc.Header = new Header("Page &[Page] of &[Pages]", "", "");
@@ -71,20 +71,15 @@ namespace Tests
 			int content = 0;
 			doc.PrintPageContent += (s, e) => content++;
 			Bitmap[] pages = Preview.Pages(doc);
-			Assert.Equal(2, pages.Length);
-			Assert.Equal(2, content);
+			Assert.Single(pages);
+			Assert.Equal(1, content);
 			RectangleF area = doc.PrintingArea;
 			Assert.True(area.Width > 0 && area.Height > doc.Header.Height + doc.Footer.Height);
-			for (int page = 0; page < 2; page++)
-			{
-				var image = pages[page];
-				var header = new Header("Page " + (page + 1) + " of 2", "", "");
-				Assert.Equal(Expected(image.Size, header, doc, area.Y), Band(image, area, area.Y, header.Height));
-			}
+			var header = new Header("Page 1 of 1", "", "");
+			Assert.Equal(Expected(pages[0].Size, header, doc, area.Y), Band(pages[0], area, area.Y, header.Height));
 			var footer = new Footer("", "by Ann", "");
 			float footerY = area.Bottom - footer.Height;
-			var last = pages[1];
-			Assert.Equal(Expected(last.Size, footer, doc, footerY), Band(last, area, footerY, footer.Height));
+			Assert.Equal(Expected(pages[0].Size, footer, doc, footerY), Band(pages[0], area, footerY, footer.Height));
 		}
 	}
 }

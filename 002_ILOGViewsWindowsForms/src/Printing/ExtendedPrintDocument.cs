@@ -61,10 +61,10 @@ namespace ILOG.Views.Windows.Forms.Printing
                 // _printingArea is read back from the clip bounds after intersecting, so later
                 // headers, footers and the frame use the area as the device actually clips it.
                 gc.IntersectClip(_printingArea);
-				// The client area is taken before _printingArea is replaced so it matches the
-				// rectangle that was clipped.
-				RectangleF frameSize = ClientPrintingArea;
+				// The client area is taken after _printingArea is replaced so it matches the
+				// rectangle as the device actually clips it.
 				_printingArea = gc.VisibleClipBounds;
+				RectangleF frameSize = ClientPrintingArea;
 				_frameArea = frameSize;
 				base.OnPrintPage(ppea);
 
@@ -149,10 +149,10 @@ namespace ILOG.Views.Windows.Forms.Printing
 		private bool _isOverThenDownOrder = true;
 		private int _pageIndex = 0;
 		/// <summary>
-		/// Pages starts at 2 and is only changed through SetPages, so derived classes must set the
+		/// Pages starts at 1 and is only changed through SetPages, so derived classes must set the
 		/// real count before AllPages printing relies on it.
 		/// </summary>
-		private int _pages = 2;
+		private int _pages = 1;
 		private DateTime _printingDate = DateTime.Now;
 		private string _author = null;
 		private string _file = null;
