@@ -243,6 +243,7 @@ namespace ILOG.Views.Windows.Forms
         // value did not change.
         if (_formatInfo == null || !_formatInfo.Equals(value))
           _formatInfo = value;
+        _textValueCache.Clear();
         if (_table != null)
           _table.ColumnChanged(this, false);
       }
@@ -767,10 +768,10 @@ namespace ILOG.Views.Windows.Forms
       {
         if (ImageList == null)
           return -1;
-        // An index past the end of the list is clamped to the last image, or 0 when the list is
+        // An index past the end of the list is clamped to the last image, or -1 when the list is
         // empty. The stored index stays unchanged, so it applies again if images are added later.
         if (_headerImageIndex >= ImageList.Images.Count)
-          return System.Math.Max(0, ImageList.Images.Count - 1);
+          return ImageList.Images.Count - 1;
         return _headerImageIndex;
       }
       set
