@@ -50,6 +50,7 @@ namespace Tests
 			TreeModelChanged(this, new TreeModelChangeEventArgs(TreeModelAction.Add, GetParent(child),
 				Of(GetParent(child)).Children.IndexOf(child), new object[] { child }));
 		}
+		public void Reset(Item node) { TreeModelChanged(this, new TreeModelChangeEventArgs(node)); }
 	}
 
 	// Lets a test press keys on the table (the keyboard's Shift and Control come with the key).
@@ -241,6 +242,15 @@ namespace Tests
 			Assert.Equal("Kind : |Kind : x|Kind : y", groups());
 			n.SortRows(null, "Kind", false, -1);
 			Assert.Equal("Kind : y|Kind : x|Kind : ", groups());
+			// Under a filter, a reset of a filtered-out row, and rows added under it that the
+			// filter drops, change no row.
+			var f = Model();
+			var filtered = Table(new KeyTable(), f);
+			filtered.SetRowFilter(new AtLeast { Min = 4 });
+			Item a2 = f.Find("a2");
+			f.Reset(a2);
+			f.Added(a2.Add("a21", 1, "x"));
+			Assert.Equal("a a1 a11 b b1", Rows(filtered));
 		}
 
 		[Fact]

@@ -461,7 +461,8 @@ namespace ILOG.Views.Windows.Forms
 			}
 
 			Node n = _nodes.GetNode(o);
-			_nodes.RemoveNode(n);
+			if (n != null)
+				_nodes.RemoveNode(n);
 		}
 
 		/// <summary>
@@ -787,6 +788,8 @@ namespace ILOG.Views.Windows.Forms
 					// get node
 					if ( node == null)
 						node = _nodes.GetNode(e.Node);
+					if ( node == null)
+						return;
 				
 					Node appendedNode = _nodes.GetNodeInParentHierarchy(parentNode, node);
 					int idx = parentNode.Subnodes.IndexOf(appendedNode);
@@ -865,6 +868,8 @@ namespace ILOG.Views.Windows.Forms
 				if (FilterRow(e.Node))
 				{
 					object[] subnodesVals = node.SubnodeValues;
+					foreach ( Node nd in children)
+						_nodes.RemoveNode(nd);
 					node.RemoveChildren();
 					OnTreeModelChanged(new TreeModelChangeEventArgs(TreeModelAction.Delete, e.Node, 0, subnodesVals));						
 				}
@@ -938,6 +943,7 @@ namespace ILOG.Views.Windows.Forms
 						Node parentNode = GetFirstFilteredParent(e.OldParent);
 						Node rn = _nodes.GetNodeInParentHierarchy(parentNode, nOld);
 						int idx = parentNode.Subnodes.IndexOf(rn);
+						_nodes.RemoveNode(rn);
 						OnTreeModelChanged(new TreeModelChangeEventArgs(TreeModelAction.Delete, parentNode.Value, idx, new object[1]{rn.Value}));						
 						optimized = true;
 					}
