@@ -3044,7 +3044,14 @@ namespace ILOG.Views.Gantt.Web.UI
 
             if (RowCount > 0)
             {
-                ViewState["CurrentRowID"] = GetIDFromValue(GetValueAt(CurrentRow));
+                if (CurrentRow >= 0)
+                {
+                    ViewState["CurrentRowID"] = GetIDFromValue(GetValueAt(CurrentRow));
+                }
+                else
+                {
+                    ViewState.Remove("CurrentRowID");
+                }
                 ViewState["FirstRowID"] = GetIDFromValue(GetValueAt(FirstVisibleRow));
             }
             else
