@@ -870,7 +870,7 @@ namespace ILOG.Views.Gantt.Web.UI {
 		/// <exclude/>	
 		protected override void LoadViewState(Object savedState) {
 			// This pairs with OnInit. If no view state was saved, this method may not run, and the
-			// inner control could stay initializing until that case is handled elsewhere.
+			// inner control stays initializing until OnLoad ends it.
 			base.LoadViewState(savedState);	
 			if (InnerControl.IsInitializing)
 				InnerControl.EndInit();
@@ -878,6 +878,8 @@ namespace ILOG.Views.Gantt.Web.UI {
 		
 		/// <exclude/>
 		protected override void OnLoad(EventArgs e){
+			if (InnerControl.IsInitializing)
+				InnerControl.EndInit();
 			if (EnableViewState) {
 				// VisibleDuration is applied a second time after the restore. Other restored
 				// values, such as FirstVisibleTime or the time scale settings, may have changed
