@@ -184,11 +184,12 @@ namespace ILOG.Views.Gantt.Windows.Forms
 			get
 			{
 				// An ImageList entry takes precedence over the Image property only when both a
-				// list and a non-negative index are set. Otherwise the directly assigned or
-				// default image is used.
+				// non-empty list and a non-negative index are set. Otherwise the directly assigned
+				// or default image is used.
 				if (ImageList != null 
-					&& _infoIconIndex != -1 && InfoIconIndex >= 0)
-					return ImageList.Images[_infoIconIndex];
+					&& _infoIconIndex != -1 && InfoIconIndex >= 0
+					&& InfoIconIndex < ImageList.Images.Count)
+					return ImageList.Images[InfoIconIndex];
 				return _infoIcon;
 			}
 			set 
@@ -309,8 +310,9 @@ namespace ILOG.Views.Gantt.Windows.Forms
 			get
 			{
 				if (ImageList != null 
-					&& _completedIconIndex != -1 && CompletedIconIndex >= 0)
-					return ImageList.Images[_completedIconIndex];
+					&& _completedIconIndex != -1 && CompletedIconIndex >= 0
+					&& CompletedIconIndex < ImageList.Images.Count)
+					return ImageList.Images[CompletedIconIndex];
 				return _completedIcon;
 			}
 			set 
@@ -429,8 +431,9 @@ namespace ILOG.Views.Gantt.Windows.Forms
 			get
 			{
 				if (ImageList != null 
-					&& _calendarIconIndex != -1 && ActivityCalendarIconIndex >= 0)
-					return ImageList.Images[_calendarIconIndex];
+					&& _calendarIconIndex != -1 && ActivityCalendarIconIndex >= 0
+					&& ActivityCalendarIconIndex < ImageList.Images.Count)
+					return ImageList.Images[ActivityCalendarIconIndex];
 				return _calendarIcon;
 			}
 			set 
@@ -548,8 +551,9 @@ namespace ILOG.Views.Gantt.Windows.Forms
 			get
 			{
 				if (ImageList != null 
-					&& _constraintIconIndex != -1 && ActivityConstraintIconIndex >= 0)
-					return ImageList.Images[_constraintIconIndex];
+					&& _constraintIconIndex != -1 && ActivityConstraintIconIndex >= 0
+					&& ActivityConstraintIconIndex < ImageList.Images.Count)
+					return ImageList.Images[ActivityConstraintIconIndex];
 				return _constraintIcon;
 			}
 			set 
@@ -669,8 +673,9 @@ namespace ILOG.Views.Gantt.Windows.Forms
 			get
 			{
 				if (ImageList != null 
-					&& _violatedConstraintIconIndex != -1 && ViolatedConstraintIconIndex >= 0)
-					return ImageList.Images[_violatedConstraintIconIndex];
+					&& _violatedConstraintIconIndex != -1 && ViolatedConstraintIconIndex >= 0
+					&& ViolatedConstraintIconIndex < ImageList.Images.Count)
+					return ImageList.Images[ViolatedConstraintIconIndex];
 				return _violatedConstraintIcon;
 			}
 			set 
@@ -789,8 +794,9 @@ namespace ILOG.Views.Gantt.Windows.Forms
 			get
 			{
 				if (ImageList != null && 
-					_notAffectedIconIndex != -1 && NotAffectedIconIndex >= 0)
-					return ImageList.Images[_notAffectedIconIndex];
+					_notAffectedIconIndex != -1 && NotAffectedIconIndex >= 0
+					&& NotAffectedIconIndex < ImageList.Images.Count)
+					return ImageList.Images[NotAffectedIconIndex];
 				return _notAffectedIcon;
 			}
 			set 
