@@ -191,9 +191,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if(!colWidth.IsEmpty)
 							siwl("width:"+colWidth.ToString()+";");
 							// The height line sits outside the width condition, so it is always
-							// written even when the width is skipped. It uses currentBand, not the
-							// band b of this loop.
-							siwl("height:"+currentBand.RowHeightResolved.ToString()+";");
+							// written even when the width is skipped. It uses the band b of this
+							// loop.
+							siwl("height:"+b.RowHeightResolved.ToString()+";");
 						siwl("overflow:hidden;");
 						siwl("direction:ltr;");
 										
@@ -202,7 +202,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						
 						// Header height falls back in order: the band header style height, then
 						// the grid header style height, then the band row height.
-						Unit colHeight	= ((System.Web.UI.WebControls.Style)currentBand.HeaderStyleMerged).Height.IsEmpty ? (((System.Web.UI.WebControls.Style)lo.HeaderStyleMerged).Height.IsEmpty ? currentBand.RowHeightResolved : ((System.Web.UI.WebControls.Style)lo.HeaderStyleMerged).Height) : ((System.Web.UI.WebControls.Style)currentBand.HeaderStyleMerged).Height;
+						Unit colHeight	= ((System.Web.UI.WebControls.Style)b.HeaderStyleMerged).Height.IsEmpty ? (((System.Web.UI.WebControls.Style)lo.HeaderStyleMerged).Height.IsEmpty ? b.RowHeightResolved : ((System.Web.UI.WebControls.Style)lo.HeaderStyleMerged).Height) : ((System.Web.UI.WebControls.Style)b.HeaderStyleMerged).Height;
 						siwl("DIV."+lo.Name+"-"+GridRendererBase.headDivFix+"-"+index+"-"+colIndex);
 						siwl("{");
 						indent();
@@ -215,11 +215,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 						outdent();
 						siwl("}");
 
-						if(currentBand.ColFootersVisibleResolved == ShowMarginInfo.Yes)
+						if(b.ColFootersVisibleResolved == ShowMarginInfo.Yes)
 						{
 							// Footer height uses the same fallback chain as the header, built from
 							// the footer styles.
-							Unit footHeight	= ((System.Web.UI.WebControls.Style)currentBand.FooterStyleMerged).Height.IsEmpty ? (((System.Web.UI.WebControls.Style)lo.FooterStyleMerged).Height.IsEmpty ? currentBand.RowHeightResolved : ((System.Web.UI.WebControls.Style)lo.FooterStyleMerged).Height) : ((System.Web.UI.WebControls.Style)currentBand.FooterStyleMerged).Height;
+							Unit footHeight	= ((System.Web.UI.WebControls.Style)b.FooterStyleMerged).Height.IsEmpty ? (((System.Web.UI.WebControls.Style)lo.FooterStyleMerged).Height.IsEmpty ? b.RowHeightResolved : ((System.Web.UI.WebControls.Style)lo.FooterStyleMerged).Height) : ((System.Web.UI.WebControls.Style)b.FooterStyleMerged).Height;
 							siwl("DIV."+lo.Name+"-"+GridRendererBase.footDivFix+"-"+index+"-"+colIndex);
 							siwl("{");
 							indent();
