@@ -3123,10 +3123,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				this.RowStyleDefault.Reset();
 			}
-            // The row expansion area style is reset here but is not copied from the source, so
-            // after a copy it keeps only its reset state.
+            // The row expansion area style is reset here and then copied from the source.
             if (this.HasRowExpAreaStyleDefault) {
                 this.RowExpAreaStyleDefault.Reset();
+            }
+            if (passin.HasRowExpAreaStyleDefault) {
+                this.RowExpAreaStyleDefault.CopyFrom(passin.RowExpAreaStyleDefault);
             }
             if (passin.HasRowStyleDefault) {
                 this.RowStyleDefault.CopyFrom(passin.RowStyleDefault);
@@ -3205,7 +3207,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.UseFixedHeaders = passin.UseFixedHeaders;
 
 			// Bands are rebuilt before rows because the new rows collection takes Bands[0] as its
-			// band. If the source has no bands, indexing Bands[0] throws.
+			// band. If the source has no bands, the rows collection is left without a band.
 			this.bands = new BandsCollection();
 			this.bands.lo = this;
 			for (int i = 0, n = passin.Bands.Count; i<n; i++ ) 
@@ -3214,7 +3216,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				Bands[i].CopyFrom(passin.Bands[i]);
 			}
             this.rows = new RowsCollection(this.IsTrackingViewState);
-            this.rows.Band = Bands[0];
+            if (Bands.Count > 0)
+                this.rows.Band = Bands[0];
 			for (int i = 0, n = passin.Rows.Count; i<n; i++ ) { 
 				// Each new row is added before CopyFrom runs, so Rows[i] refers to the row that
 				// was just appended.
@@ -3746,7 +3749,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if(this.CalcManagerNotificationsSuspended)
 			{
 				this.calcManagerNotificationsSuspended_Counter--;
-				for(int i = 0, n = this.Grid.Bands.Count; i < n; i++)
+				for(int i = 0, n = this.Grid != null ? this.Grid.Bands.Count : 0; i < n; i++)
 				{
 					UltraGridBand band = this.grid.Bands[i];
 					// A band that had a key before but now has none marks every band reference as
@@ -3765,9 +3768,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool CalcManagerNotificationsSuspended
 		{
-			// Counts as suspended only while the grid is visible. A hidden grid reports false even
-			// when the counter is above zero.
-			get{return this.calcManagerNotificationsSuspended_Counter > 0 && this.Grid.Visible;}
+			// Counts as suspended while the counter is above zero.
+			get{return this.calcManagerNotificationsSuspended_Counter > 0;}
 		}
 
 		internal void RehookWithCalcManager(Infragistics.WebUI.CalcEngine.IUltraCalcManager oldCalcManager)
@@ -3867,22 +3869,19 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="rows">row collection to search through</param>
         /// <param name="i">Row index to check</param>
         private void PrePopulateGroupByColumns(RowsCollection rows, int i) {
-			// Recurses once per row and once per nesting level, so very long row collections make
-			// the call stack deep.
-			if (i >= rows.Count) return;
-
-			if (rows[i] is GroupByRow) {
-				GroupByRow gbr = rows[i] as GroupByRow;
-				UltraGridColumn uColumn = gbr.Column;
-				if (null != uColumn && ! groupByColumns.Contains(uColumn))
-				    RegisterGroupByColumn(uColumn);
+			// Recurses once per nesting level and loops over the sibling rows.
+			for (; i < rows.Count; i++) {
+				if (rows[i] is GroupByRow) {
+					GroupByRow gbr = rows[i] as GroupByRow;
+					UltraGridColumn uColumn = gbr.Column;
+					if (null != uColumn && ! groupByColumns.Contains(uColumn))
+					    RegisterGroupByColumn(uColumn);
+				}
+				// Child rows are scanned before the next sibling, so the registry is filled in
+				// depth-first order.
+				if (rows[i].HasChildRows)
+					PrePopulateGroupByColumns(rows[i].Rows, 0);
 			}
-			// Child rows are scanned before the next sibling, so the registry is filled in
-			// depth-first order.
-			if (rows[i].HasChildRows)
-				PrePopulateGroupByColumns(rows[i].Rows, 0);
-
-			PrePopulateGroupByColumns(rows, ++i);
 		}
 
         /// <summary>
