@@ -884,7 +884,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if (version.Length>0)
 					mainVersion = Convert.ToInt32(version[0]);
-				secVersion = Convert.ToInt32(version[1]);
+				if (version.Length>1)
+					secVersion = Convert.ToInt32(version[1]);
 			}
 			catch (ArgumentException){}
 			catch(FormatException){}
@@ -1212,9 +1213,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 					if ( rows[rowsCount].Cells[cellsCount].Column is TemplatedColumn && ((TemplatedColumn)rows[rowsCount].Cells[cellsCount].Column).CellTemplate != null)
 					{
 						TemplatedColumn col = (TemplatedColumn)rows[rowsCount].Cells[cellsCount].Column;
-						// The lookup uses the row's CollectionIndex. An index outside the list, or
+						// The lookup uses the cell's stored CellItemIndex. An index outside the list, or
 						// a null padding slot, adds nothing.
-						int index  = rows[rowsCount].CollectionIndex;
+						int index  = rows[rowsCount].Cells[cellsCount].CellItemIndex;
 						if(index>=0 && index<col.CellItems.Count)
 						{
 							CellItem ci = (CellItem)col.CellItems[index];
