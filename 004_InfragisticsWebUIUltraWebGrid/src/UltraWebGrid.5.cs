@@ -1071,7 +1071,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                 continue;
                             }
                             {
-                                if ( this.OnColumnMove(col, index ) == false)
+                                if ( this.OnColumnMove(col, index ) == true)
                                 {
                                 // Restore the column's original position
                                     col.Move((int)sc.OldValue);
