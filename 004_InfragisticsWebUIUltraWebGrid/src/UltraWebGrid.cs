@@ -424,6 +424,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// returns Boolean true. Per the summary above, true means the control is not
 				// validated.
 				if(this.Page.Validators != null && this.Page.Validators.Count>0
+					&& this.validatorNumber < this.Page.Validators.Count
 					&& this.Page.Validators[this.validatorNumber]!=null)
 				{
 					if(this.Page.Validators[this.validatorNumber] is RequiredFieldValidator)
