@@ -583,10 +583,8 @@ namespace Infragistics.WebUI.WebDataInput
 		public void Reset()
 		{
 			// Clear the wrapped viewstate since it gets recreated on demand
-			if ( viewState == null )
-				return;
-
-			viewState.Clear();
+			if ( viewState != null )
+				viewState.Clear();
 
 			if ( buttonStyle != null )
 			{
