@@ -233,7 +233,7 @@ namespace zenvirix.Common
 			cols.Add(FTYPE_FIELD ,typeof(System.String));
 			cols.Add(FPATH_FIELD ,typeof(System.String));
 			cols.Add(CDATEF_FIELD ,typeof(DateTime));
-			cols.Add(KEYWORD_FIELD ,typeof(System.String));
+			cols.Add(CONT_FIELD ,typeof(System.String));
 			this.Tables.Add(dt);
 			#endregion
 
