@@ -94,8 +94,15 @@ namespace zenvirix.DA
 			cmd.Parameters.Add(param);
 			cmd.Connection = con;
 			con.Open();
-			int result = cmd.ExecuteNonQuery();
-			con.Close();
+			int result;
+			try
+			{
+				result = cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				con.Close();
+			}
 			// A result of 0 means no row matched pkid. If the procedure sets NOCOUNT ON, the
 			// result is -1, which counts as success.
 			if(result==0)
