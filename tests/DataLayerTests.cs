@@ -148,6 +148,13 @@ namespace Tests
 			new MsgObj().InsertAgain(draft, new MsgCont { SendTo = "甲", SendToID = "e*" + direct, Title = "定稿", Content = "d", SendTime = DateTime.Now }, 0);
 			Assert.Equal(new[] { "2", "0", "0", "0", "0", "0" }, new MsgObj().MsgFolder("1"));
 			Assert.Equal(new[] { 0, 2 }, new MsgObj().MsgNotice(direct));
+
+			// A message copied to more than ten people reaches the last of them too.
+			var copies = new List<string>();
+			for (int i = 0; i < 11; i++)
+				copies.Add("e*" + PMDatabase.AddEmployee("丁" + i, "ding" + i, 1, true));
+			new MsgObj().InsertMessage(new MsgCont { SendTo = "甲", SendToID = "e*" + direct, SecretToID = string.Join(",", copies), Title = "通知", Content = "n", SendTime = DateTime.Now }, "发送", 1);
+			Assert.Equal(1, new MsgObj().SeeMessage("recnote", int.Parse(copies[10].Substring(2))).Tables["simpleobj"].Rows.Count);
 		}
 
 		[Fact]

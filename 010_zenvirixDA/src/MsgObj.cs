@@ -91,7 +91,7 @@ namespace zenvirix.DA
 			if(SendToID !=""&& SendToID!=null)
 			{
 				//得到收件人的ID数组。
-				string[] sendtoarr = SendToID.Split(delchar,50);
+				string[] sendtoarr = SendToID.Split(delchar);
 				for(int i=0;i<sendtoarr.Length;i++)
 				{
 					int deIndex = sendtoarr[i].IndexOf("*");
@@ -127,7 +127,7 @@ namespace zenvirix.DA
 			if(SecretToID !="" && SecretToID!=null)
 			{
 				//得到收件人的ID数组。
-				string[] secrettoarr = SecretToID.Split(delchar,10);
+				string[] secrettoarr = SecretToID.Split(delchar);
 				for(int i=0;i<secrettoarr.Length;i++)
 				{
 					int deIndex = secrettoarr[i].IndexOf("*");
