@@ -175,6 +175,7 @@ namespace Tests
 			Assert.Equal(new object[] { id }, PMDatabase.Column(read.ExecuteReader(CommandBehavior.CloseConnection), "SchID"));
 			Assert.Equal(0, da.IsMySchedule(1, id));
 			Assert.Equal(-1, da.IsMySchedule(2, id));
+			Assert.Equal(-1, da.IsMySchedule(1, id + 1));
 			Assert.Equal(id, da.cpScheduleTip(1).Tables[0].Rows[0]["SchID"]);
 			Assert.Equal(id, da.cpdepschread(start.Date, 1).Rows[0]["SchID"]);
 			Assert.Equal("系统管理员", da.cpdepempread("", "办公室", "管理").Rows[0]["Name"]);

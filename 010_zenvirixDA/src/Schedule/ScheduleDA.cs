@@ -73,13 +73,12 @@ namespace zenvirix.DA.Schedule
 
 			objsqlc.Connection.Open();
 			objread = objsqlc.ExecuteReader();
-			// Read's result is not checked; with no row for the id, GetValue throws and the
-			// connection is left open.
-			objread.Read();
+			// With no row for the id, the owner check is skipped and -1 is returned.
+			bool hasRow = objread.Read();
 
 			// Int16.Parse throws for owner ids above 32767 or for a DBNull value, whose string
 			// form is empty.
-			if(EmpID== Int16.Parse(objread.GetValue(0).ToString()))
+			if(hasRow && EmpID== Int16.Parse(objread.GetValue(0).ToString()))
 				intCheck=0;
 
 			objread.Close();
