@@ -82,9 +82,9 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		]
 		public string ImageDirectory {
 			get {
-				object without_scope = ViewState[ "ImageDirectory" ];
-				if (without_scope != null) {
-					return (string)without_scope;
+				object stored = ViewState[ "ImageDirectory" ];
+				if (stored != null) {
+					return (string)stored;
 				}
 				return imageDirectoryDefault;
 			}
@@ -107,9 +107,9 @@ namespace Infragistics.WebUI.UltraWebGrid {
 					str.Length > 0 &&
 					!(str.EndsWith("/")) )
 				{
-					System.Text.StringBuilder __sb = new System.Text.StringBuilder();
+					System.Text.StringBuilder builder = new System.Text.StringBuilder();
 
-					str = GridRendererBase.concat(__sb, new string[] { str, "/" });
+					str = GridRendererBase.concat(builder, new string[] { str, "/" });
 				}
 
 				ViewState[ "ImageDirectory" ] = str;
@@ -140,10 +140,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "CollapseImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "CollapseImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.collapseImageDefault;
 			}
@@ -214,10 +214,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "ExpandImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "ExpandImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.expandImageDefault;
 			}
@@ -258,10 +258,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "CurrentRowImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "CurrentRowImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.currentRowImageDefault;
 			}
@@ -302,10 +302,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "CurrentEditRowImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "CurrentEditRowImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.currentEditRowImageDefault;
 			}
@@ -347,10 +347,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "NewRowImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "NewRowImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.newRowImageDefault;
 			}
@@ -391,10 +391,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "GroupByImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "GroupByImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.groupByImageDefault;
 			}
@@ -435,10 +435,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "UnGroupByImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "UnGroupByImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.unGroupByImageDefault;
 			}
@@ -479,10 +479,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "GroupDownArrow" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "GroupDownArrow" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.groupDownArrowDefault;
 			}
@@ -521,10 +521,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "GroupUpArrow" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "GroupUpArrow" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.groupUpArrowDefault;
 			}
@@ -565,10 +565,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "SortAscending" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "SortAscending" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.sortAscendingDefault;
 			}
@@ -607,10 +607,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "SortDescending" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "SortDescending" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.sortDescendingDefault;
 			}
@@ -652,10 +652,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "BlankImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "BlankImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.blankImageDefault;
 			}
@@ -696,10 +696,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "RowLabelBlankImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "RowLabelBlankImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				} 
 				return ImageUrls.blankImageDefault;
 			}
@@ -738,10 +738,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get 
 			{
-				object without_scope = ViewState[ "GridCornerImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "GridCornerImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.blankImageDefault;
 			}
@@ -782,10 +782,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "FixedHeaderOffImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "FixedHeaderOffImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.fixedHeaderOffImageDefault;
 			}
@@ -824,10 +824,10 @@ namespace Infragistics.WebUI.UltraWebGrid {
 		{
 			get
 			{
-				object without_scope = ViewState[ "FixedHeaderOnImage" ];
-				if (without_scope != null) 
+				object stored = ViewState[ "FixedHeaderOnImage" ];
+				if (stored != null) 
 				{
-					return (string)without_scope;
+					return (string)stored;
 				}
 				return ImageUrls.fixedHeaderOnImageDefault;
 			}
