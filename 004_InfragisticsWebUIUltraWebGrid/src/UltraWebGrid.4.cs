@@ -51,7 +51,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				string dataKey=null;
 				object value=null;
 
-				bool totalsRefreshed = OnInitializeDataSource();
+				bool dataSourceInitialized = OnInitializeDataSource();
 
 				bool needToRefresh = false;
 
@@ -156,7 +156,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							{
 								this.OriginalParent = this.Parent;
 								this.Page.Controls.Remove( frm );
-								this.OrignialForm = frm;
+								this.OriginalForm = frm;
 								break;
 							}
 						}
@@ -173,7 +173,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							return false;
 						}
 
-						if( !totalsRefreshed )
+						if( !dataSourceInitialized )
 						{
 							this.DataBind();
 						}
@@ -185,7 +185,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					{
 						requestType = XmlHTTPRequestType.UpdateCell;
 
-						if( !totalsRefreshed )
+						if( !dataSourceInitialized )
 						{
 							this.DataBind();
 						}
@@ -244,7 +244,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						string[] args = rowInfo[ 0 ].Split( ':' );
 
-						if ( !totalsRefreshed )
+						if ( !dataSourceInitialized )
 						{
 							int rowsRange = this.rowToStart;
 							this.rowToStart = 0;
@@ -452,7 +452,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							dataKey = deleteArgs[ 2 ];
 						}
 
-						if ( !totalsRefreshed )
+						if ( !dataSourceInitialized )
 						{
 							DataBind();
 						}

@@ -375,13 +375,13 @@ namespace Infragistics.WebUI.UltraWebGrid
                             //4.  Get the next cell; row.
                             //5.  Set Loop variable to true.
 
-                            bool breakLoop = true;
+                            bool continueLoop = true;
 
                             bool bCellError = false;
 
                                 //Always use US culture settings for setting cell values.
                                 CultureInfo ci = CultureInfo.CreateSpecificCulture("en-US");
-                            while (breakLoop && bCellError == false)
+                            while (continueLoop && bCellError == false)
                             {
                                     // Incoming values are escaped, so unescape the value before setting it.
                                     string strDecodedValue = sc.Value;
@@ -393,7 +393,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                 }
 
                                 bCellError = !this.SetCellValue(cell, strDecodedValue, ci);
-                                breakLoop = false;
+                                continueLoop = false;
 
                                 if (cell.Column != null && cell.Column.MergeCells && row.NextRow != null && row.DataChanged != DataChanged.Added)
                                 {
@@ -406,7 +406,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                         {
                                             cell = row.NextRow.Cells[cell.Column.Index];
                                             row = row.NextRow;
-                                            breakLoop = true;
+                                            continueLoop = true;
                                         }
                                     }
                                 }
@@ -479,7 +479,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                             continue;
                         }
 
-                        UltraGridRow row2 = new UltraGridRow(lo.IsTrackingViewState);
+                        UltraGridRow newRow = new UltraGridRow(lo.IsTrackingViewState);
 
                         // Create a new row an create cells in it
                         // The row should be created correctly because the level 
@@ -499,16 +499,16 @@ namespace Infragistics.WebUI.UltraWebGrid
                             iRowOffset = 0;
                         }
                         
-                        row2.setParentCollection(targetRowCollection);
+                        newRow.setParentCollection(targetRowCollection);
 
                         if (targetRowCollection.Band.Index < this.lo.Bands.Count - 1)
                         {
-                            row2.Rows.Band = lo.Bands[targetRowCollection.Band.Index + 1];
+                            newRow.Rows.Band = lo.Bands[targetRowCollection.Band.Index + 1];
                         }
                         for ( int k = 0, cnt = targetRowCollection.Band.Columns.Count; k < cnt; k++)
                         {
                             UltraGridCell tempCell = new UltraGridCell();
-                            row2.Cells.Add(tempCell);
+                            newRow.Cells.Add(tempCell);
 
                             // The column's default value is written into the view-state since it's
                             // needed to know what the user has typed inside the Grid.
@@ -517,11 +517,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                         }
 
                         // Set the datachanged to added.
-                        row2.DataChanged = DataChanged.Added;
+                        newRow.DataChanged = DataChanged.Added;
                         //insert the new row
-                        targetRowCollection.Add(row2, true, false);						
+                        targetRowCollection.Add(newRow, true, false);						
                         // Set the adding row OldValue so that it can be accessed in the event.
-                        sc.OldValue = row2;
+                        sc.OldValue = newRow;
                         sc.Applied = true;
                         continue;
                     }
@@ -1041,12 +1041,12 @@ namespace Infragistics.WebUI.UltraWebGrid
                         // For add command it will only be of the new index. 
                         // 0
                         // band|x-colindex|false|col|0|0
-                        String[] columnAttributes2 = HttpUtility.UrlDecode(sc.Value, System.Text.Encoding.Default).Split(':');
+                        String[] moveAttributes = HttpUtility.UrlDecode(sc.Value, System.Text.Encoding.Default).Split(':');
 
                         // It wasn't a add command, here we have the column attributes
-                        if (columnAttributes2.Length == 1)
+                        if (moveAttributes.Length == 1)
                         {
-                            index = Int32.Parse(columnAttributes2[0]);
+                            index = Int32.Parse(moveAttributes[0]);
                         }
                         else
                         {
@@ -1054,8 +1054,8 @@ namespace Infragistics.WebUI.UltraWebGrid
                             bool moveBefore = false;
 
                             // Work out what direction we are dragging here
-                            moveBefore = columnAttributes2[3].Equals("true");
-                            swapColumn = col.Band.Columns[Int32.Parse(columnAttributes2[5])];
+                            moveBefore = moveAttributes[3].Equals("true");
+                            swapColumn = col.Band.Columns[Int32.Parse(moveAttributes[5])];
                             if (swapColumn == null)
                             {
                                 return;

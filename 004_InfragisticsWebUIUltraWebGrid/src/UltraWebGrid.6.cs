@@ -1020,26 +1020,26 @@ namespace Infragistics.WebUI.UltraWebGrid
             // keeps the indexes of rows not yet deleted valid.
             if (varAr != null && varAr.Name.Equals("DeletedRows"))
             {
-                XmlNodeList prevtable = varAr.ChildNodes;
+                XmlNodeList deletedRowNodes = varAr.ChildNodes;
                 bool fChanges = true;
                 // Zero or one child is already sorted and the loop is skipped. Every
                 // ExtractRowPath result here is assumed to be non-null; a name that yields null
                 // would throw on .Length.
-                while (fChanges && prevtable.Count > 1)
+                while (fChanges && deletedRowNodes.Count > 1)
                 {
                     fChanges = false;
-                    for (int j = 0, m = prevtable.Count - 1; j < m; j++)
+                    for (int j = 0, m = deletedRowNodes.Count - 1; j < m; j++)
                     {
-                        string[] rp1 = ExtractRowPath(prevtable[j].Name + (prevtable[j].Attributes["level"] != null ? "\u0005" + prevtable[j].Attributes["level"].Value : string.Empty));
-                        string[] rp2 = ExtractRowPath(prevtable[j + 1].Name + (prevtable[j + 1].Attributes["level"] != null ? "\u0005" + prevtable[j + 1].Attributes["level"].Value : string.Empty));
+                        string[] rp1 = ExtractRowPath(deletedRowNodes[j].Name + (deletedRowNodes[j].Attributes["level"] != null ? "\u0005" + deletedRowNodes[j].Attributes["level"].Value : string.Empty));
+                        string[] rp2 = ExtractRowPath(deletedRowNodes[j + 1].Name + (deletedRowNodes[j + 1].Attributes["level"] != null ? "\u0005" + deletedRowNodes[j + 1].Attributes["level"].Value : string.Empty));
                         if (rp1.Length < rp2.Length)
                         {
                             fChanges = true;
-                            XmlNode node = varAr.RemoveChild(prevtable[j]);
+                            XmlNode node = varAr.RemoveChild(deletedRowNodes[j]);
                             // Removing child j and reinserting it after what is now at position j
                             // swaps the pair. This relies on the XmlNodeList being live, so after
                             // the removal, index j refers to the former j+1.
-                            varAr.InsertAfter(node, prevtable[j]);
+                            varAr.InsertAfter(node, deletedRowNodes[j]);
                         }
                         else if (rp1.Length == rp2.Length)
                         {
@@ -1050,8 +1050,8 @@ namespace Infragistics.WebUI.UltraWebGrid
                                 if (int.Parse(rp1[l]) < int.Parse(rp2[l]))
                                 {
                                     fChanges = true;
-                                    XmlNode node = varAr.RemoveChild(prevtable[j]);
-                                    varAr.InsertAfter(node, prevtable[j]);
+                                    XmlNode node = varAr.RemoveChild(deletedRowNodes[j]);
+                                    varAr.InsertAfter(node, deletedRowNodes[j]);
                                     break;
                                 }
                                 else if (int.Parse(rp1[l]) > int.Parse(rp2[l]))
@@ -1181,14 +1181,14 @@ namespace Infragistics.WebUI.UltraWebGrid
             }
             for (int j = 0, m = rows.Band.Columns.Count; j < m; j++)
             {
-                UltraGridCell serverCol = new UltraGridCell();
+                UltraGridCell serverCell = new UltraGridCell();
                 // The cell is added before Column is read, because the column is resolved through
                 // the cell's row.
-                serverRow.Cells.Add(serverCol);
-                serverCol.Value = serverCol.Column.DefaultValue;
+                serverRow.Cells.Add(serverCell);
+                serverCell.Value = serverCell.Column.DefaultValue;
                 // Each cell starts at its column's DefaultValue and is flagged changed, so the
                 // defaults are treated as edited values.
-                serverCol.DataChanged = true;
+                serverCell.DataChanged = true;
             }
             serverRow.DataChanged = DataChanged.Added;
 

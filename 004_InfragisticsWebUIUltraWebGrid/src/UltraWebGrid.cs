@@ -175,7 +175,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return (ushort)((0xFFFF000000000000UL & triplet) >> 48);
 		}
 
-		internal HtmlForm OrignialForm
+		internal HtmlForm OriginalForm
 		{
 			get { return _originalForm; }
 			set { _originalForm = value; }
@@ -459,7 +459,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		#endregion
 
-		//WE3217 Internal information aboutr row selections and rows state.
+		// Internal information about row selections and rows state.
 		internal bool selRowsChanged		= false;
 		internal bool selColsChanged		= false;
 		internal bool selCellsChanged	= false;
@@ -651,7 +651,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		#region IGetClientSideEvents interface
 
-		object IGetClientSideEvents.GetClientSideEvents() //WE3305
+		object IGetClientSideEvents.GetClientSideEvents()
 		{
 			if(this.lo == null)
 			{
@@ -778,10 +778,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 						for(int i = 0; i < this.Bands.Count; ++i)
 						{
-							//WE4222-BEGIN
 							if(this.Bands[i].AllowColumnMoving == AllowColumnMoving.OnClient)
 								this.Bands[i].AllowColumnMoving = AllowColumnMoving.OnServer;
-							//WE4222-END
 						}
 					}
 				}
