@@ -883,8 +883,8 @@ namespace Infragistics.WebUI.WebCombo
                 return;
             if (splitdata.Length != 2)
                 return;
-            string root = splitdata[0];
-            if (root == "AfterSelChange")
+            string action = splitdata[0];
+            if (action == "AfterSelChange")
             {
 				UltraGridRow row = null;
                 int selIndex = System.Convert.ToInt32(splitdata[1]);
@@ -934,34 +934,34 @@ namespace Infragistics.WebUI.WebCombo
 		public virtual void RaisePostDataChangedEvent()
 		{
             int index;
-            String rowID;
+            String postedText;
             UltraGridRow row = null;
         
             // The posted value has two accepted shapes: one part is plain text to match against
             // the text column, four parts separated by 0x02 carry an action, a row index and the
             // text in the fourth part. Any other count throws.
-            string[] arr = new string[] {""},petit = _value.Split('\x02');
-            if (petit.Length == 1)
+            string[] arr = new string[] {""},postedParts = _value.Split('\x02');
+            if (postedParts.Length == 1)
             {
-                rowID = petit[0];
+                postedText = postedParts[0];
                 arr[0] = "Select";
-                int index2 = 0;
+                int textColumnIndex = 0;
                 if (this.DataTextField != null)
-                    index2 = this.Columns.FromKey(this.DataTextField).Index;
+                    textColumnIndex = this.Columns.FromKey(this.DataTextField).Index;
                 foreach (UltraGridRow grow in this.Rows)
                 {
-                    if (grow.Cells[index2].Text == rowID)
+                    if (grow.Cells[textColumnIndex].Text == postedText)
                     {
                         row = grow;
                         break;
                     }
                 }
             }
-            else if (petit.Length == 4)	// fancy scrolled values
+            else if (postedParts.Length == 4)
             {
-				arr[0] = petit[0];
-                index = System.Convert.ToInt32(petit[1]);
-                rowID = petit[3];
+				arr[0] = postedParts[0];
+                index = System.Convert.ToInt32(postedParts[1]);
+                postedText = postedParts[3];
                 row = rp.grid.Rows[index];
                 
             }
@@ -973,7 +973,7 @@ namespace Infragistics.WebUI.WebCombo
 			// The row found by index is kept only when no text column is configured, the column is
 			// absent, or the row's text still matches the posted text; otherwise the text is
 			// looked up instead, so a stale index cannot select a row whose text differs.
-			if (row != null && (this.rp.DataTextField == null || this.rp.DataTextField.Length == 0 || row.Band.Columns.FromKey(this.rp.DataTextField) == null || row.GetCellText(row.Band.Columns.FromKey(this.rp.DataTextField)) == rowID))
+			if (row != null && (this.rp.DataTextField == null || this.rp.DataTextField.Length == 0 || row.Band.Columns.FromKey(this.rp.DataTextField) == null || row.GetCellText(row.Band.Columns.FromKey(this.rp.DataTextField)) == postedText))
             {
                 this.SelectedRow = row;
                 this.SelectedIndex = row.Index;
@@ -982,7 +982,7 @@ namespace Infragistics.WebUI.WebCombo
             }
 			else if (this.rp.DataTextField != null && this.rp.DataTextField.Length >= 0)
 			{
-				UltraGridCell cell = this.FindByText(rowID);
+				UltraGridCell cell = this.FindByText(postedText);
 				if (cell != null)
 				{
 					this.SelectedRow = cell.Row;
@@ -996,8 +996,8 @@ namespace Infragistics.WebUI.WebCombo
 			}
 			
 			// With one row or none, the posted text does not replace the displayed value.
-			if (this.Rows.Count > 1)	// bug fix for UWC00298
-				this.rp.DisplayValue = rowID;
+			if (this.Rows.Count > 1)
+				this.rp.DisplayValue = postedText;
 
 			UltraGridCell mycell = this.SelectedCell;
 
@@ -1617,25 +1617,25 @@ namespace Infragistics.WebUI.WebCombo
         {
 
             object stateProps = null;
-            object[] threeState = null;
+            object[] savedParts = null;
 
 			if (savedState != null)
 			{
 				
-				threeState = (object[])savedState;
+				savedParts = (object[])savedState;
 				// The saved state must be the two-element array built by SaveViewState: base state
 				// first, RenderProps state second.
-				if (threeState.Length != 2)
+				if (savedParts.Length != 2)
 				{
 					throw new ArgumentException(SR.GetString("LE_V2_Exception_0"));
 				}
-				stateProps = threeState[0];
+				stateProps = savedParts[0];
 			}
 
             base.LoadViewState(stateProps);
-            if (threeState != null && threeState[1] != null)
+            if (savedParts != null && savedParts[1] != null)
 			{
-				((IStateManager)rp).LoadViewState(threeState[1]);
+				((IStateManager)rp).LoadViewState(savedParts[1]);
 			}
         }
 
@@ -1658,10 +1658,10 @@ namespace Infragistics.WebUI.WebCombo
 			// smaller.
 			if (stateProps != null || stateRP != null)
              {
-                 object[] threeIState = new object[2];
-                 threeIState[0] = stateProps;
-				threeIState[1] = stateRP;
-				 return threeIState;
+                 object[] parts = new object[2];
+                 parts[0] = stateProps;
+				parts[1] = stateRP;
+				 return parts;
              }
              return null;
         }
