@@ -34,9 +34,9 @@ namespace zenvirix.DA
             paramEmpid.Direction = System.Data.ParameterDirection.Output;
             sqlcmd.Parameters.Add(paramEmpid);
 
-            SqlParameter paramEmpname = new System.Data.SqlClient.SqlParameter("@reason", System.Data.SqlDbType.VarChar, 50);
-            paramEmpname.Direction = System.Data.ParameterDirection.Output;
-            sqlcmd.Parameters.Add(paramEmpname);
+            SqlParameter paramReason = new System.Data.SqlClient.SqlParameter("@reason", System.Data.SqlDbType.VarChar, 50);
+            paramReason.Direction = System.Data.ParameterDirection.Output;
+            sqlcmd.Parameters.Add(paramReason);
 
             sqlconn.Open();
             sqlcmd.ExecuteNonQuery();
@@ -49,16 +49,16 @@ namespace zenvirix.DA
             // Maps the procedure's @reason code to a message. Any code other than "access",
             // "noEmp" or "pError" is reported as a disabled account ("帐号被禁用"), and so is an empty
             // or null output.
-            if (paramEmpname.Value.ToString() == "access")
+            if (paramReason.Value.ToString() == "access")
             {
                 reason = "成功登录";
             }
-            else if(paramEmpname.Value.ToString() == "noEmp")
+            else if(paramReason.Value.ToString() == "noEmp")
             {
                 reason = "用户名错误";
                 empid = "usererror";
             }
-            else if(paramEmpname.Value.ToString()=="pError")
+            else if(paramReason.Value.ToString()=="pError")
             {
                 reason = "密码错误";
                 empid = "pwderror";

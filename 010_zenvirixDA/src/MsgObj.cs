@@ -94,15 +94,15 @@ namespace zenvirix.DA
 				string[] sendtoarr = SendToID.Split(delchar);
 				for(int i=0;i<sendtoarr.Length;i++)
 				{
-					int deIndex = sendtoarr[i].IndexOf("*");
+					int starIndex = sendtoarr[i].IndexOf("*");
 					// Only the part after the first '*' is used, as the person id. The part before
 					// it is ignored.
-					string[] deDepart = sendtoarr[i].Split(delDe,2);
-					if(deIndex != -1)  //表示是配置表中的单条记录，由于个人的权限特殊性，个人插入。
+					string[] parts = sendtoarr[i].Split(delDe,2);
+					if(starIndex != -1)  //表示是配置表中的单条记录，由于个人的权限特殊性，个人插入。
 					{
 						DataRow drAdd = msgobj.Tables["MsgAdd"].NewRow();
 						drAdd["MessageID"]=MsgKey;
-						drAdd["MsgPersonID"]=Convert.ToInt32(deDepart[1],10);
+						drAdd["MsgPersonID"]=Convert.ToInt32(parts[1],10);
 						// SendLevel 0 marks a main recipient, and 1 marks a copy. The department
 						// path passes the same level through send_level.
 						drAdd["SendLevel"]=0;
@@ -116,10 +116,10 @@ namespace zenvirix.DA
 					else
 					{
 						//得到收件人ID，试着按部门查人。
-						int SendID = Convert.ToInt32(sendtoarr[i],10);
+						int departId = Convert.ToInt32(sendtoarr[i],10);
 						// The department lookup opens and closes the shared connection itself. The
 						// connection is therefore closed again when the loop continues.
-						SelectPersonByDepart(SendID,msgobj,MsgKey,senddate,0,Important);
+						SelectPersonByDepart(departId,msgobj,MsgKey,senddate,0,Important);
 					}
 				}
 			}
@@ -130,13 +130,13 @@ namespace zenvirix.DA
 				string[] secrettoarr = SecretToID.Split(delchar);
 				for(int i=0;i<secrettoarr.Length;i++)
 				{
-					int deIndex = secrettoarr[i].IndexOf("*");
-					string[] deDepart = secrettoarr[i].Split(delDe,2);
-					if(deIndex != -1)  //表示是配置表中的单条记录，由于个人的权限特殊性，个人插入。
+					int starIndex = secrettoarr[i].IndexOf("*");
+					string[] parts = secrettoarr[i].Split(delDe,2);
+					if(starIndex != -1)  //表示是配置表中的单条记录，由于个人的权限特殊性，个人插入。
 					{
 						DataRow drAdd = msgobj.Tables["MsgAdd"].NewRow();
 						drAdd["MessageID"]=MsgKey;
-						drAdd["MsgPersonID"]=Convert.ToInt32(deDepart[1],10);
+						drAdd["MsgPersonID"]=Convert.ToInt32(parts[1],10);
 						drAdd["SendLevel"]=1;
 						drAdd["Times"]=0;
 						drAdd["Status"]=4;
@@ -148,8 +148,8 @@ namespace zenvirix.DA
 					else
 					{
 						//得到收件人ID，试着按部门查人。
-						int SecretID = Convert.ToInt32(secrettoarr[i],10);
-						SelectPersonByDepart(SecretID,msgobj,MsgKey,senddate,1,Important);
+						int departId = Convert.ToInt32(secrettoarr[i],10);
+						SelectPersonByDepart(departId,msgobj,MsgKey,senddate,1,Important);
 					}
 				}
 			}

@@ -7,14 +7,14 @@ namespace zenvirix.DA
 	public class ResiveModule
 	{
 		
-		private SqlDataAdapter csCommand;
+		private SqlDataAdapter adapter;
 		private SqlConnection conn;
 
 		public ResiveModule()
 		{
 
-			csCommand = new SqlDataAdapter();
-			csCommand.SelectCommand = new SqlCommand();
+			adapter = new SqlDataAdapter();
+			adapter.SelectCommand = new SqlCommand();
 			// The connection is built once here and is never opened by this class; the adapter
 			// opens and closes it around each Fill.
 			conn = new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
@@ -24,7 +24,7 @@ namespace zenvirix.DA
 		public DataSet FillPerson(int DepartID)
 		{
 			// SQL ¸í·ÉÀ» ¼³Á¤ÇÕ´Ï´Ù.
-			SqlCommand selectCMD = csCommand.SelectCommand;
+			SqlCommand selectCMD = adapter.SelectCommand;
 			selectCMD.CommandText = "Msg_GetEmpByDep";
 			selectCMD.CommandType = CommandType.StoredProcedure;
 
@@ -38,7 +38,7 @@ namespace zenvirix.DA
 
 			DataSet ds = new DataSet();
 
-			csCommand.Fill(ds, "person");
+			adapter.Fill(ds, "person");
 
 			return ds;
 		}

@@ -27,9 +27,9 @@ namespace zenvirix.DA.Schedule
 			sqlc.CommandText = "cpNoteBind";
 			sqlc.CommandType = CommandType.StoredProcedure; 
 
-			SqlParameter con = new SqlParameter("@EmpID", SqlDbType.Int);
-			con.Value = EmpID; 
-			sqlc.Parameters.Add(con);
+			SqlParameter paramEmpID = new SqlParameter("@EmpID", SqlDbType.Int);
+			paramEmpID.Value = EmpID; 
+			sqlc.Parameters.Add(paramEmpID);
 
 			objdataset = new DataSet();
 			objadapter.Fill(objdataset, "note5");

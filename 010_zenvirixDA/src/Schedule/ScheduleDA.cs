@@ -235,16 +235,16 @@ namespace zenvirix.DA.Schedule
 			objsqlc.Parameters[paramChg("FDate")].SourceColumn = "FDate";
 			objsqlc.Parameters[paramChg("TDate")].SourceColumn = "TDate";	
 		
-			SqlDataAdapter objss = new SqlDataAdapter();
+			SqlDataAdapter adapter = new SqlDataAdapter();
 			// The insert procedure runs as UpdateCommand, so only rows in Modified state are sent;
 			// Added rows need an InsertCommand and would make Update throw.
-			objss.UpdateCommand=objsqlc;
+			adapter.UpdateCommand=objsqlc;
             // Update returns the number of rows processed; with several modified rows, @Identify
             // keeps only the last row's value.
-            int iflag= objss.Update(schdata, "ScheduleTable");
+            int updatedRows= adapter.Update(schdata, "ScheduleTable");
 			
-			if(iflag>0)
-				return (int)objss.UpdateCommand.Parameters["@Identify"].Value;
+			if(updatedRows>0)
+				return (int)adapter.UpdateCommand.Parameters["@Identify"].Value;
 			else
 				return 0;
 
@@ -288,11 +288,11 @@ namespace zenvirix.DA.Schedule
 			objsqlc.Parameters[paramChg("FDate")].SourceColumn = "FDate";
 			objsqlc.Parameters[paramChg("TDate")].SourceColumn = "TDate";	
 		
-			SqlDataAdapter objss = new SqlDataAdapter();
-			objss.UpdateCommand=objsqlc;
+			SqlDataAdapter adapter = new SqlDataAdapter();
+			adapter.UpdateCommand=objsqlc;
 			// Update throws on the first failing row, so the HasErrors branch only sees errors
 			// that leave the adapter running.
-			objss.Update(schdata, "ScheduleTable");
+			adapter.Update(schdata, "ScheduleTable");
 
 			if (schdata.HasErrors)
 			{
@@ -319,28 +319,28 @@ namespace zenvirix.DA.Schedule
 		public DataSet dropPlacebind()
 		{
 			//ÀÏÁ¤ÁúÀÇ ÁöÁ¡¿¬°á
-			DataSet ds6 = new DataSet();
+			DataSet ds = new DataSet();
 
 			// This constructor treats the string as command text with default CommandType.Text, so
 			// the procedure runs by name with no parameters.
 			SqlDataAdapter objAdapterPlace =new SqlDataAdapter("cpDropPlaceBind",conn);
 
-			objAdapterPlace.Fill(ds6,"tablename");
+			objAdapterPlace.Fill(ds,"tablename");
 
-			return ds6;
+			return ds;
 
 		}
 		public DataSet dropTypebind()
 		{
 			// ÀÏÁ¤Á¾·ùÀÇ ÁöÁ¡¿¬°á
-			DataSet ds6 = new DataSet();
+			DataSet ds = new DataSet();
 
 			// Same as dropPlacebind; both results go into a table named "tablename".
 			SqlDataAdapter objAdapterType =new SqlDataAdapter("cpDropTypeBind",conn);
 
-			objAdapterType.Fill(ds6,"tablename");
+			objAdapterType.Fill(ds,"tablename");
 
-			return ds6;
+			return ds;
 
 		}
 		#endregion
