@@ -267,7 +267,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						if ( ( updateFlags & ( 1 ) ) == 0 )
 						{
 							// If it's an updated row, grab original values
-							updatedRow = (UltraGridRow)ResolveRowLevel( args[ 2 ] );
+							updatedRow = ResolveRowLevel( args[ 2 ] );
 
 							if ( updatedRow == null )
 							{
@@ -457,7 +457,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							DataBind();
 						}
 
-						UltraGridRow rowToDelete = (UltraGridRow)ResolveRowLevel( deleteArgs[ 3 ] );
+						UltraGridRow rowToDelete = ResolveRowLevel( deleteArgs[ 3 ] );
 						if(rowToDelete==null)
 						{
 							for ( int j = 1; j < deleteRowInfo.Length; j++ )

@@ -92,7 +92,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                     rowToExpand = new int[levels.Length];
                                     for (int j = 0; j < rowToExpand.Length; j++)
                                     {
-                                        rowToExpand[j] = Int32.Parse((String)levels[j]);
+                                        rowToExpand[j] = Int32.Parse(levels[j]);
                                     }
                                 }
                                 continue;
@@ -495,7 +495,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                         for (int j = 0; j < rowLevels.Length - 1; j++)
                         {
                             // The offset only applies to the top level
-                            targetRowCollection = targetRowCollection[Int32.Parse((String)rowLevels[j]) + iRowOffset].Rows;
+                            targetRowCollection = targetRowCollection[Int32.Parse(rowLevels[j]) + iRowOffset].Rows;
                             iRowOffset = 0;
                         }
                         
@@ -1138,7 +1138,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             UltraGridRow row = lo.Rows[rowNum];
             for (int i = 1; i < targetRowLevel.Length && row != null; i++)
             {
-                row = row.Rows[Int32.Parse((String)targetRowLevel[i])];
+                row = row.Rows[Int32.Parse(targetRowLevel[i])];
             }
             if (row == null)
             {
@@ -1164,7 +1164,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             UltraGridRow row = lo.Rows[rowNum];
             for (int i = 1; i < targetCellLevel.Length - 1 && row != null; i++)
             {
-                row = row.Rows[Int32.Parse((String)targetCellLevel[i])];
+                row = row.Rows[Int32.Parse(targetCellLevel[i])];
             }
             if (row == null)
             {

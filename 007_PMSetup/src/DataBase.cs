@@ -98,7 +98,7 @@ namespace PMSetup
 
 
 				if(config!=null)
-					filename = ((XmlAttribute)config.SelectSingleNode("configroot/Files/DataBase/Add/File").Attributes["name"]).Value;
+					filename = config.SelectSingleNode("configroot/Files/DataBase/Add/File").Attributes["name"].Value;
 				else
 					throw new Exception("创建数据库的脚本文件不存在!");
 				 
@@ -139,7 +139,7 @@ namespace PMSetup
 				ProcessStartInfo psi = new ProcessStartInfo("osql.exe");
 				psi.WindowStyle = ProcessWindowStyle.Hidden;
 				if( config!=null)
-					filename = ((XmlAttribute)config.SelectSingleNode("configroot/Files/DataBase/Remove/File").Attributes["name"]).Value;
+					filename = config.SelectSingleNode("configroot/Files/DataBase/Remove/File").Attributes["name"].Value;
 				else
 					throw new Exception("删除数据库的脚本文件不存在!");
 
@@ -202,12 +202,12 @@ namespace PMSetup
 			foreach(XmlNode node  in xmlNodes)
 			{
 				
-				psi.Arguments = this.GetCommonProcessArguments(((XmlAttribute)node.Attributes["name"]).Value,this.databaseName);
+				psi.Arguments = this.GetCommonProcessArguments(node.Attributes["name"].Value,this.databaseName);
 
 				EventLog.WriteEntry("安装数据库",this.MaskPassword(psi.Arguments));
 				Process p = Process.Start(psi);
 				p.WaitForExit();
-				EventLog.WriteEntry("安装数据库",((XmlAttribute)node.Attributes["name"]).Value+" file executed..");
+				EventLog.WriteEntry("安装数据库",node.Attributes["name"].Value+" file executed..");
 			}
 		}
 

@@ -121,7 +121,7 @@ namespace PMSetup
 					//Connection Config
 					if(node!=null)
 					{
-						((XmlAttribute)node.Attributes["value"]).Value = connectionstring;
+						node.Attributes["value"].Value = connectionstring;
 						doc.Save(stateSaver["target"].ToString()+"Web.config");
 						EventLog.WriteEntry("安装数据","Configuration file processed");
 					}
