@@ -843,7 +843,7 @@ namespace ILOG.Views.Gantt.Web.UI {
     /// </summary>
     [
     ViewStateProperty,
-    DefaultValue(50),
+    DefaultValue(TimeScrollBar.DefaultTimeMargin),
     Category("Behavior"),
     RefreshProperties(RefreshProperties.All),
     Description("The right and left margin for time scrolling.")

@@ -2651,10 +2651,10 @@ namespace ILOG.Views.Gantt.Web.UI
             if (EnableViewState && Page != null && Page.IsPostBack)
             {
                 LoadDataRelatedViewState();
-                Object ivt = ViewState["VisibleDuration"];
-                if (ivt != null)
+                Object savedDuration = ViewState["VisibleDuration"];
+                if (savedDuration != null)
                 {
-                    VisibleDuration = (TimeSpan) ivt;
+                    VisibleDuration = (TimeSpan) savedDuration;
                 }
             }
             base.OnLoad(e);
@@ -2793,7 +2793,7 @@ namespace ILOG.Views.Gantt.Web.UI
         // $end{xmldoc-documented-property-Ilog.Views.Gantt.Web.UI.HierarchyChart.TimeMargin}
         [
         RefreshProperties(RefreshProperties.Repaint),
-        DefaultValue(50),
+        DefaultValue(TimeScrollBar.DefaultTimeMargin),
         DescriptionAttribute("The right and left margin for time scrolling."),
         CategoryAttribute("Behavior"),
         ViewStateProperty

@@ -1023,7 +1023,7 @@ namespace ILOG.Views.Gantt.Web.UI {
 		/// when <see cref="ScrollGanttSheet"/> automatically scrolls.
 		/// </summary>
 		[Category("Behavior")]
-		[DefaultValue(50)]
+		[DefaultValue(TimeScrollBar.DefaultTimeMargin)]
 		[RefreshProperties(RefreshProperties.All)]
 		[Description("The right and left margin for time scrolling.")]
 		[ViewStateProperty]

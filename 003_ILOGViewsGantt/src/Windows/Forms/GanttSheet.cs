@@ -1171,7 +1171,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
         /// </summary>
         [Category("Behavior")]
         [Description("The right and left margin for time scrolling.")]
-        [DefaultValue(50)]
+        [DefaultValue(TimeScrollBar.DefaultTimeMargin)]
         public int TimeMargin
         {
             get { return _hScrollBar.TimeMargin; }

@@ -3893,7 +3893,7 @@ namespace ILOG.Views.Gantt.Windows.Forms {
         /// </summary>
         [
         Category("Behavior"),
-        DefaultValue(50),
+        DefaultValue(TimeScrollBar.DefaultTimeMargin),
         Description("The right and left margin for time scrolling."),
         RefreshProperties(RefreshProperties.All),
         Localizable(true)

@@ -957,23 +957,23 @@ namespace ILOG.Views.Gantt.Windows.Forms
 					IActivity activity = (IActivity)node;
 					// The set removes duplicates, so an activity linked by several constraints is
 					// invalidated once.
-					HashSet list = new HashSet ();
-					foreach (IConstraint violatedConstraint in activity.FromConstraints)
+					HashSet linkedActivities = new HashSet ();
+					foreach (IConstraint constraint in activity.FromConstraints)
 					{
-						list.Add (violatedConstraint.ToActivity);
+						linkedActivities.Add (constraint.ToActivity);
 					}
-					foreach (IConstraint violatedConstraint in activity.ToConstraints)
+					foreach (IConstraint constraint in activity.ToConstraints)
 					{
-						list.Add (violatedConstraint.FromActivity);
+						linkedActivities.Add (constraint.FromActivity);
 					}
 					// The column index is looked up only when there is at least one linked
 					// activity to repaint.
-					if (list.Count>0)
+					if (linkedActivities.Count>0)
 					{
 						int columnIndex = Table.Columns.IndexOf (this);
-						foreach (IActivity activity2 in list)
+						foreach (IActivity linkedActivity in linkedActivities)
 						{
-							int rowIndex = Table.IndexOfRow (activity2);
+							int rowIndex = Table.IndexOfRow (linkedActivity);
 							// Linked activities not shown in the table give -1 and are skipped.
 							if (rowIndex!=-1)
 							{

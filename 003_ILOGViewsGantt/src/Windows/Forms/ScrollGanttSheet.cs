@@ -247,7 +247,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
         [Description("The right and left margin for time scrolling.")]
         [Category("Behavior")]
         [RefreshProperties(RefreshProperties.All)]
-        [DefaultValue(50)]
+        [DefaultValue(TimeScrollBar.DefaultTimeMargin)]
         [Localizable(true)]
         public int TimeMargin
         {

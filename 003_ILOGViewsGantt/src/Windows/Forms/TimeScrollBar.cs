@@ -77,7 +77,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
     public partial class TimeScrollBar : HScrollBar
     {
         private static readonly int MaxScrollBarValue = 214748364; // int.MaxValue / 10 
-        const int DefaultTimeMargin = 50;
+        internal const int DefaultTimeMargin = 50;
         const int DefaultSmallIncrement = 0;
 
         #region Members
@@ -1142,7 +1142,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
                 MinimumTimeWithMargin,
                 MaximumTimeWithMargin);
             double currentUnit = _timeScrollable.GetUnits(MinimumTimeWithMargin, time);
-            double p = (double)currentUnit / maxUnit;
+            double p = currentUnit / maxUnit;
             // Maps a time to a value on the 0..MaxScrollBarValue scale as its share of the span
             // from MinimumTimeWithMargin to MaximumTimeWithMargin. For example, a time 25 units
             // into a 100-unit span gives floor(0.25 * 214748364) = 53687091. A time before the
@@ -1220,7 +1220,7 @@ namespace ILOG.Views.Gantt.Windows.Forms
 
             if ((m.Msg == UnsafeNativeMethods.WM_LBUTTONDOWN) || (m.Msg == UnsafeNativeMethods.WM_LBUTTONDBLCLK))
             {
-                int xPos = (int)(IntPtr)m.LParam;
+                int xPos = (int)m.LParam;
                 // The low word of lParam is the client x coordinate of the click.
                 xPos = xPos & 0xffff;
 

@@ -456,9 +456,9 @@ namespace ILOG.Views.Gantt.Windows.Forms
 				_timeControl.Update();
 				// Sleeps only what is left of Interval milliseconds, so slow redraws are not
 				// delayed further.
-				int elapsedTime = Interval - (System.Environment.TickCount - initialTickCount);
-				if (elapsedTime > 0)
-					System.Threading.Thread.Sleep(elapsedTime);
+				int remainingTime = Interval - (System.Environment.TickCount - initialTickCount);
+				if (remainingTime > 0)
+					System.Threading.Thread.Sleep(remainingTime);
 			}
 			_timeControl.TimeLine.Adjusting = oldAdjusting;
 		}
