@@ -889,7 +889,7 @@ namespace ILOG.Views.Windows.Forms
           return _width;
         if (_table != null)
           return _table.PreferredColumnWidth;
-        return 75;
+        return TreeTable.defaultPreferredColumnWidth;
       }
       set
       {
@@ -1371,24 +1371,23 @@ namespace ILOG.Views.Windows.Forms
 
 
     /// <summary>
-    /// Despite its name, this returns true when the type converter should NOT be used, because the
-    /// final result is negated. With a plain format (no Format string and no custom provider) the
-    /// converter is used. With a custom format but the default converter, string.Format is used.
-    /// With both customized, IFormattable values or an unusable converter take string.Format and
-    /// the rest take the converter.
+    /// Returns true when the type converter gives the text. A custom format (a Format string or a
+    /// custom provider) always takes string.Format. Otherwise a per-property converter is used;
+    /// with the default converter, IFormattable values or an unusable converter take
+    /// string.Format and the rest take the converter.
     /// </summary>
     private bool ShouldUseTypeConverter(Object value)
     {
-      bool formatUndefined = !HasDefaultFormatInfo;
-      bool converterUndefined = !HasDefaultTypeConverter;
-      bool use;
-      if (formatUndefined)
-        use = true;
-      else if (converterUndefined)
-        use = false;
+      bool hasCustomFormat = !HasDefaultFormatInfo;
+      bool hasCustomConverter = !HasDefaultTypeConverter;
+      bool useStringFormat;
+      if (hasCustomFormat)
+        useStringFormat = true;
+      else if (hasCustomConverter)
+        useStringFormat = false;
       else
-        use = (value is System.IFormattable) || !IsValidTypeConverter;
-      return !use;
+        useStringFormat = (value is System.IFormattable) || !IsValidTypeConverter;
+      return !useStringFormat;
     }
 
 

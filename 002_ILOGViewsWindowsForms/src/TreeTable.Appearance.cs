@@ -719,7 +719,7 @@ namespace ILOG.Views.Windows.Forms
 
         [CategoryAttribute("Layout")]
         [Description("The width of row headers.")]
-        [DefaultValue(35)]
+        [DefaultValue(defaultRowHeaderWidth)]
         [LocalizableAttribute(true)]
         public int RowHeaderWidth
         {
@@ -836,7 +836,7 @@ namespace ILOG.Views.Windows.Forms
         [LocalizableAttribute(true)]
         [Description("The preferred column width.")]
         [CategoryAttribute("Layout")]
-        [DefaultValue(75)]
+        [DefaultValue(defaultPreferredColumnWidth)]
         public int PreferredColumnWidth
         {
             get
@@ -1134,12 +1134,11 @@ namespace ILOG.Views.Windows.Forms
                 _hScrollBar == null ||
                 !IsHandleCreated)
                 return;
-            // flag 4: scroll update in progress
-            if(GetFlag(4ul))
+            if(GetFlag(FlagUpdatingScroll))
                 return;
             // This flag guards against re-entry. Setting scrollbar values and visibility can raise
             // events that call back into UpdateScroll, and a nested call simply returns.
-            SetFlag(4ul, true);
+            SetFlag(FlagUpdatingScroll, true);
             try
             {
                 // This runs first so that any offset change made to reveal the edited cell is
@@ -1158,7 +1157,7 @@ namespace ILOG.Views.Windows.Forms
             {
                 // The flag is cleared in finally so that an exception does not leave scrolling
                 // permanently disabled.
-                SetFlag(4ul, false);
+                SetFlag(FlagUpdatingScroll, false);
             }
         }
 
