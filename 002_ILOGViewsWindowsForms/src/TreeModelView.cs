@@ -617,7 +617,7 @@ namespace ILOG.Views.Windows.Forms
 				return;
 			}
 
-			ArrayList nodeChanged = new ArrayList();
+			ArrayList changedNodes = new ArrayList();
 
 			// for each node
 			foreach (object o in e.Nodes)
@@ -711,22 +711,22 @@ namespace ILOG.Views.Windows.Forms
 						else
 						{
 							// store to group as optimization
-							nodeChanged.Add(o);
+							changedNodes.Add(o);
 						}
 					}
 					else
 					{
 						// store to group as optimization
-						nodeChanged.Add(o);
+						changedNodes.Add(o);
 					}
 				}
 			}
 
 			// change has been optimize
-			if (nodeChanged.Count != 0)
+			if (changedNodes.Count != 0)
 			{
 				// notify
-				OnTreeModelChanged(new TreeModelChangeEventArgs(nodeChanged.ToArray(), e.Property));
+				OnTreeModelChanged(new TreeModelChangeEventArgs(changedNodes.ToArray(), e.Property));
 			}
 		}
 

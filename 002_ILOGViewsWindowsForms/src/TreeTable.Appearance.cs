@@ -1021,12 +1021,12 @@ namespace ILOG.Views.Windows.Forms
         // needed
         private bool IsHorizontalScrollBarNeeded()
         {
-            int visibleWidth = GetColumnsWidth();
+            int columnsWidth = GetColumnsWidth();
             int availableWidth
                 = ClientSize.Width - VisibleRowHeaderWidth - VScrollBarWidth;
             // A column width exactly equal to the available width still counts as needing the
             // horizontal bar.
-            return availableWidth <= visibleWidth;
+            return availableWidth <= columnsWidth;
         }
         // define a method that computes scrollbar visibility
         private void UpdateScrollBarVisibility()

@@ -1607,11 +1607,11 @@ namespace ILOG.Views.Windows.Forms
             using (Brush foreBrush = new SolidBrush(fore))
             {
                 g.FillRectangle(backBrush, bounds);
-                Rectangle text = bounds;
+                Rectangle textBounds = bounds;
                 if (column == 0)
                 {
                     PaintTreePart(g, bounds, row, fore);
-                    text = GetTreeTextBounds(bounds, row);
+                    textBounds = GetTreeTextBounds(bounds, row);
                 }
                 if (group)
                 {
@@ -1623,11 +1623,11 @@ namespace ILOG.Views.Windows.Forms
                             format.Trimming = StringTrimming.EllipsisCharacter;
                             if (IsRightToLeft())
                                 format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
-                            g.DrawString(GetValueAt(row).ToString(), Font, foreBrush, text, format);
+                            g.DrawString(GetValueAt(row).ToString(), Font, foreBrush, textBounds, format);
                         }
                 }
-                else if (text.Width > 0)
-                    _columns[column].Paint(g, text, row, null, foreBrush, Font, IsRightToLeft());
+                else if (textBounds.Width > 0)
+                    _columns[column].Paint(g, textBounds, row, null, foreBrush, Font, IsRightToLeft());
             }
         }
 

@@ -138,17 +138,17 @@ namespace ILOG.Views.Windows.Forms {
           if (hitInfo.Type == HitTestType.Cell && !IsEditing()) {
             TableColumn column = Columns[hitInfo.Column];
             if (column.ShowToolTip) {
-              Point formPoint = new Point(e.X, e.Y);
+              Point mousePoint = new Point(e.X, e.Y);
               // A Width of -1 marks that no tooltip area is cached. The tooltip is rebuilt only
               // when the pointer leaves the cached area, so moves inside one area keep the same
               // tip.
               if (_tooltipObject.Width == -1
-                || !_tooltipObject.Contains(formPoint)) {
+                || !_tooltipObject.Contains(mousePoint)) {
                 _tooltip.Active = false;
                 Rectangle cellBounds =
                   GetCellBounds(hitInfo.Row, hitInfo.Column);
-                Point pt = new Point(formPoint.X - cellBounds.X,
-                  formPoint.Y - cellBounds.Y);
+                Point pt = new Point(mousePoint.X - cellBounds.X,
+                  mousePoint.Y - cellBounds.Y);
                 Rectangle toolTipArea = column.GetToolTipArea(hitInfo.Row, pt);
                 toolTipArea.Offset(cellBounds.Location);
                 // The column's tooltip area is given relative to the cell, so it is moved to

@@ -64,8 +64,8 @@ namespace ILOG.Views.Windows.Forms.Printing
 				// The client area is taken after _printingArea is replaced so it matches the
 				// rectangle as the device actually clips it.
 				_printingArea = gc.VisibleClipBounds;
-				RectangleF frameSize = ClientPrintingArea;
-				_frameArea = frameSize;
+				RectangleF clientArea = ClientPrintingArea;
+				_frameArea = clientArea;
 				base.OnPrintPage(ppea);
 
                 // This state is saved after the base PrintPage handlers run, so content clipping
@@ -77,12 +77,12 @@ namespace ILOG.Views.Windows.Forms.Printing
 				PrintHeader(gc);
 
 				// page content
-				if (frameSize.Width != 0 && frameSize.Height != 0) 
+				if (clientArea.Width != 0 && clientArea.Height != 0) 
 				{
 					// Page content is clipped to the space between header and footer; if that
 					// space is zero, no content is drawn but the header, footer and frame still
 					// print.
-					gc.IntersectClip(frameSize);
+					gc.IntersectClip(clientArea);
 					OnPrintPageContent(ppea);
 				}
 
