@@ -875,10 +875,9 @@ namespace Infragistics.WebUI.WebCombo
 		/// <param name="eventArgument">String containing event information.</param>
 		public void RaisePostBackEvent(String eventArgument)
 		{
-            String datastring = eventArgument;
             // The argument is expected as exactly two parts joined by the 0x02 character: an
             // action name and a row index. Any other shape is ignored silently.
-            string[] splitdata = datastring.Split('\x02');
+            string[] splitdata = eventArgument.Split('\x02');
             if (splitdata == null)
                 return;
             if (splitdata.Length != 2)
@@ -896,8 +895,7 @@ namespace Infragistics.WebUI.WebCombo
                     rp.grid.DisplayLayout.SelectedRows.Clear();
                     rp.grid.DisplayLayout.SelectedRows.Add(row);
                 }
-                
-                UltraGridCell cell = this.SelectedCell;
+
             }
 		}
 

@@ -65,9 +65,6 @@ namespace PMSetup
 
 				if(Context!=null)
 				{
-					StringDictionary keys = Context.Parameters;
-					string[] keys1 = new string[keys.Count];
-					keys.Keys.CopyTo(keys1,0);
 					// Each parameter must be passed by the setup; a missing one throws
 					// NullReferenceException, which is wrapped as an InstallException.
 					stateSaver.Add("database",Context.Parameters["database"].ToString());

@@ -31,7 +31,6 @@ namespace zenvirix.Common.Data
 		}
 		public void BuildTalbe()
 		{
-			DataTable msgaddTalbe = new DataTable(MSGADD_TABLE);
 			System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(connectionstring);
 			System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter(Sql_String,conn);
 			// FillSchema opens the closed connection and closes it again, so the constructor

@@ -187,7 +187,6 @@ namespace zenvirix.Common
 			#endregion
 
 			#region 文件信息表
-			dt = new DataTable();
 			dt = new DataTable(FMDOC_TABLE);
 			cols = dt.Columns;
 			cols.Add(DOC_ID_FIELD3,typeof(Int32));
