@@ -56,8 +56,7 @@ namespace zenvirix.DA
 			// parameters without values.
 			for(int i=0;i<Newlogin.Length;i++)
 				mycm.Parameters[i].Value=Newlogin[i];
-			int result;
-			result=mycm.ExecuteNonQuery();
+			mycm.ExecuteNonQuery();
 
 		}
 		public void dellogininfo(string LoginID)
@@ -66,8 +65,7 @@ namespace zenvirix.DA
 			mycm.Parameters.Clear();
 			mycm.Parameters.Add(new SqlParameter("@LoginID_1",SqlDbType.VarChar,50));
 			mycm.Parameters[0].Value=LoginID;
-			int result;
-			result=mycm.ExecuteNonQuery();
+			mycm.ExecuteNonQuery();
 
 		}
 	}

@@ -98,7 +98,7 @@ namespace zenvirix.DA
             try
             {
                 sqlconn.Open();
-                int i = sqlcmd.ExecuteNonQuery();
+                sqlcmd.ExecuteNonQuery();
                 sqlconn.Close();
             }
             catch
