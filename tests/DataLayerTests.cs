@@ -255,6 +255,11 @@ namespace Tests
 			DataTable left = logins.Getalllogininfo();
 			Assert.Equal(1, left.Rows.Count);
 			Assert.Equal("127.0.0.2", left.Rows[0]["IP"]);
+			// An instance holds no connection between calls, so more live instances than the pool's 100 connections still read.
+			var held = new List<DbManagerLogininfo>();
+			for (int i = 0; i <= 100; i++)
+				held.Add(new DbManagerLogininfo());
+			Assert.Equal(1, held[100].Getalllogininfo().Rows.Count);
 		}
 	}
 }

@@ -6,8 +6,8 @@ using System.Data;
 namespace zenvirix.DA
 {
 	/// <summary>
-	/// The constructor opens a connection and keeps it open for the instance's lifetime; nothing
-	/// here closes it, so each instance holds one pooled connection.
+	/// The connection is opened only around each insert and delete; the adapter opens and closes
+	/// it around each read, so an instance holds no pooled connection between calls.
 	/// </summary>
 	public class DbManagerLogininfo
 	{
@@ -23,7 +23,6 @@ namespace zenvirix.DA
 			mycm=new SqlCommand();
 			mycm.Connection=new SqlConnection(STRCON);
 			mycm.CommandType=CommandType.StoredProcedure;
-			mycm.Connection.Open();
 			//init Dataset ---Instance
 			myds=new DataSet();
 			//init DataAdapter ---Instance
@@ -56,7 +55,15 @@ namespace zenvirix.DA
 			// parameters without values.
 			for(int i=0;i<Newlogin.Length;i++)
 				mycm.Parameters[i].Value=Newlogin[i];
-			mycm.ExecuteNonQuery();
+			mycm.Connection.Open();
+			try
+			{
+				mycm.ExecuteNonQuery();
+			}
+			finally
+			{
+				mycm.Connection.Close();
+			}
 
 		}
 		public void dellogininfo(string LoginID)
@@ -65,7 +72,15 @@ namespace zenvirix.DA
 			mycm.Parameters.Clear();
 			mycm.Parameters.Add(new SqlParameter("@LoginID_1",SqlDbType.VarChar,50));
 			mycm.Parameters[0].Value=LoginID;
-			mycm.ExecuteNonQuery();
+			mycm.Connection.Open();
+			try
+			{
+				mycm.ExecuteNonQuery();
+			}
+			finally
+			{
+				mycm.Connection.Close();
+			}
 
 		}
 	}
