@@ -730,16 +730,9 @@ namespace Infragistics.WebUI.UltraWebGrid
                                     // The level attribute, when present, supplies an explicit
                                     // path; otherwise the path comes from the element name.
                                     string[] rowPath = ExtractRowPath(expandedRowsNodes[j1].Name + (expandedRowsNodes[j1].Attributes["level"] != null ? "\u0005" + expandedRowsNodes[j1].Attributes["level"].Value : ""));
+                                    // No page offset is added here beyond what ExtractRowPath applies: without internal
+                                    // rows management the grid holds only the current page's rows.
                                     int index = int.Parse(rowPath[0]);
-
-                                    // Without internal rows management, the posted top-level index
-                                    // is shifted by (CurrentPageIndex - 1) * PageSize. With
-                                    // internal management, ExtractRowPath has already made that
-                                    // shift.
-                                    if (!lo.EnableInternalRowsManagement && lo.Pager.AllowPaging && lo.Pager.CurrentPageIndex > 0)
-                                    {
-                                        index += (lo.Pager.CurrentPageIndex - 1) * lo.Pager.PageSize;
-                                    }
 
                                     UltraGridRow row = lo.Rows[index];
                                     if (row != null)
